@@ -1,0 +1,10 @@
+namespace Achievement
+{
+    public enum EStageAchieveType
+    {
+        LuckeyBall = 1,
+        TragicBall,
+        GoalMaster,
+        HitMaster
+    }
+}

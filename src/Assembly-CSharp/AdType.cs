@@ -1,0 +1,9 @@
+public enum AdType
+{
+    NONE,
+    SPLASH,
+    BANNER,
+    INTERSTITIAL,
+    NATIVE,
+    VIDEO
+}

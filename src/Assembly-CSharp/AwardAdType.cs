@@ -1,0 +1,7 @@
+public enum AwardAdType
+{
+    shop,
+    relive,
+    signin,
+    gift
+}

@@ -1,0 +1,9 @@
+namespace BRARIRA.Tweens
+{
+    public enum EPlayWhen
+    {
+        Start = 0,
+        OnEnable,
+        Manual
+    }
+}

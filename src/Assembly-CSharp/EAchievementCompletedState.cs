@@ -1,0 +1,6 @@
+public enum EAchievementCompletedState
+{
+    Uncompleted,
+    Completed,
+    GotReward
+}

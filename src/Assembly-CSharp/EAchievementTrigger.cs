@@ -1,0 +1,11 @@
+public enum EAchievementTrigger
+{
+    FightStart,
+    FightOver,
+
+    RoundBegin,
+    RoundEnd,
+
+    HitBall,
+    Goal
+}

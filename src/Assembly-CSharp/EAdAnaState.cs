@@ -1,0 +1,7 @@
+public enum EAdAnaState
+{
+    showbtn,
+    clickbtn,
+    succeed
+
+}

@@ -1,0 +1,5 @@
+public enum EAppLanguage
+{
+    Chinese,
+    English
+}

@@ -1,0 +1,6 @@
+public enum ELoginRewardType
+{
+    Gold = 1,
+    TableSkin,
+    BallSkin
+}

@@ -1,0 +1,6 @@
+public enum EShopType
+{
+    Gold,
+    Ball,
+    Field
+}

@@ -1,0 +1,6 @@
+public enum EUICanvas
+{
+    Bottom,
+    Middle,
+    Top
+}

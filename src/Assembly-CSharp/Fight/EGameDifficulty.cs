@@ -1,0 +1,10 @@
+namespace Fight
+{
+    public enum EGameDifficulty
+    {
+        Easy = 0,
+        Normal,
+        Difficult,
+        Crazy
+    }
+}

@@ -1,0 +1,13 @@
+namespace Fight
+{
+    public enum EGameState
+    {
+        FightStart,
+        Prepare,
+        Begin,
+        Pause,
+        End,
+        GameOver,
+        FightExit
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fight
+{
+    public enum EGameType
+    {
+        Single = 0,
+        Multi,
+        Stage
+    }
+}

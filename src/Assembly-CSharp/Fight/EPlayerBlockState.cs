@@ -1,0 +1,8 @@
+namespace Fight
+{
+    public enum EPlayerBlockState
+    {
+        None = 0,
+        Freezing
+    }
+}

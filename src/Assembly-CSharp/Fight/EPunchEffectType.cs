@@ -1,0 +1,8 @@
+namespace Fight
+{
+    public enum EPunchEffectType
+    {
+        Ball_Wall,
+        Ball_Player
+    }
+}

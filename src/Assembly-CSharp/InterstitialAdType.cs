@@ -1,0 +1,5 @@
+public enum InterstitialAdType
+{
+    pause,
+    noaction
+}

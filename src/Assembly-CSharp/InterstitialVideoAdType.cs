@@ -1,0 +1,7 @@
+public enum InterstitialVideoAdType
+{
+    success,
+    failed,
+    home,
+    end
+}

@@ -1,0 +1,7 @@
+public enum OpenPackageUIEnum
+{
+    Home = 1,
+    Level,
+    GameOver,
+    Setting
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PackageTypeEnum
+{
+    NextDay = 1,
+    Rate,
+    Share,
+    Sign
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AchievementUI : AchievementUIBase
+{
+    public const string NAME = "AchievementUI";
+    public List<Achievement.AchievementInfo> AchieveList;
+
+    // 是否已经显示原生广告
+    private bool nativeState;
+
+    RectTransform Rtrans_ScrollView;
+
+    private void BindingBtnEvent()
+    {
+        Btn_Close.onClick.AddListener(BtnEvnt_Close);
+    }
+
+    private void BtnEvnt_Close()
+    {
+        Singleton<UIManager>.Instance.CloseGameUI(NAME);
+        Singleton<MessageCenter>.Instance.SendNotification(22u);
+    }
+
+    public override List<uint> NotificationRegister()
+    {
+        List<uint> list = new List<uint>();
+        list.Add(17u);
+
+        return list;
+    }
+
+    public override void NotificationHandle(uint msgID, params object[] content)
+    {
+        if (msgID == 17u)
+        {
+            Txt_GoldNum.text = Singleton<PlayerData>.Instance.Gold.ToString();
+        }
+    }
+
+
+    protected override void OnInitialize(Transform uiRoot)
+    {
+        base.OnInitialize(uiRoot);
+        BindingBtnEvent();
+
+        Rtrans_ScrollView = Gobj_ScrollView.transform as RectTransform;
+    }
+
+
+    protected override void OnShow(params object[] paras)
+    {
+        base.OnShow(paras);
+
+        Txt_GoldNum.text = Singleton<PlayerData>.Instance.Gold.ToString();
+
+        AchieveList = Singleton<AchieveManager>.Instance.AchieveList;
+        AchieveList.Sort(SortTool.AchievementInfo_ByCompletedState);
+
+        Txt_lineTitle.text = Singleton<AchieveManager>.Instance.CompletedList.Count + "/" + AchieveList.Count;
+        UIDynamic_Content.UpdateItem = UpdateLevelItem;
+        UIDynamic_Content.Init(AchieveList.Count);
+
+
+        Rtrans_ScrollView.sizeDelta = new Vector2(Rtrans_ScrollView.sizeDelta.x, 699);
+        Gobj_adsize.SetActive(false);
+
+        Scheduler.Instance.AddTimer(0.5f, false, () =>
+        {
+            ShowNative();
+        });
+    }
+
+    protected override void OnClose()
+    {
+        base.OnClose();
+
+        CloseNative();
+    }
+
+
+    private void UpdateLevelItem(GameObject item, int index)
+    {
+        item.GetComponent<AchievementItem>().InitItem(this, AchieveList[index]);
+    }
+
+
+    private void ShowNative()
+    {
+        if (GameADManager.instance.NoAds())
+        {
+            return;
+        }
+
+        RectInt rect = GetRectSize();
+
+        InlandSdkTools.instance.SetNativeAdSize(rect.width, rect.height);
+        if (GameADManager.instance.IncludeAD)
+        {
+            bool result = InlandSdkTools.instance.HasNative(NativeAdType.achievement.ToString());
+            if (result)
+            {
+                InlandSdkTools.instance.ShowNativeAd(NativeAdType.achievement.ToString(), rect.x, rect.y, rect.width, rect.height);
+                nativeState = true;
+
+                // 因为广告有遮挡，变成上下滑动
+                Rtrans_ScrollView.sizeDelta = new Vector2(Rtrans_ScrollView.sizeDelta.x, 552);
+                Gobj_adsize.SetActive(true);
+            }
+        }
+    }
+
+    private void CloseNative()
+    {
+        if (nativeState)
+        {
+            InlandSdkTools.instance.HideNativeAd();
+            InlandSdkTools.instance.HasNative(NativeAdType.achievement.ToString());
+        }
+    }
+
+    public RectInt GetRectSize()
+    {
+        Vector2 view1 = Singleton<UIManager>.Instance.UICamera.WorldToScreenPoint(Gobj_topleft.transform.position);
+        Vector2 view2 = Singleton<UIManager>.Instance.UICamera.WorldToScreenPoint(Gobj_bottomright.transform.position);
+        Vector2 duishouxianWid = view2 - view1;
+        int width = (int)(view1.x);
+        int height = Screen.height - (int)view1.y;
+        return new RectInt(width, height, (int)Mathf.Abs(duishouxianWid.x), (int)Mathf.Abs(duishouxianWid.y));
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace Fight.Props
+{
+    public class Accelerator : PropBase_OnePos
+    {
+        private BallControl rig;
+
+        public override void SetData(PropContainer container, bool isforever, float lifeTime, LevelPropData data)
+        {
+            base.SetData(container, isforever, lifeTime, data);
+        }
+
+        void OnTriggerEnter2D(Collider2D collision)
+        {
+            if (!mStartWork)
+            {
+                return;
+            }
+
+            if (FightCommon.IsBall(collision.name))
+            {
+                rig = collision.GetComponent<BallControl>();
+                mContainer.AddCommand(new AcceleratorCommand(rig, mEffectValue, mEffectDuration));
+                EndLife();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Assets.Config;
+using System;
+
+[Serializable]
+public class AchievementDataConfig: ConfigBase<AchievementData>
+{
+}
