@@ -20,7 +20,7 @@ public class ShopUI_GoldItem : MonoBehaviour {
     public void Init()
     {
         var trans = base.gameObject.transform;
-        Gobj_GoldItem = trans.GetComponent<GameObject>();
+        Gobj_GoldItem = trans.gameObject;
         Img_Icon = trans.Find("Icon").GetComponent<Image>();
         Txt_GoldCount = trans.Find("GoldCount").GetComponent<Text>();
         Btn_Buy = trans.Find("Buy").GetComponent<UIButton>();

@@ -2,12 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Assets.Script.DataTable;
 using UnityEngine.Events;
-using CustomUI;
 using System;
 using System.Linq;
-using DialogTool;
 using DG.Tweening;
 
 public class ShopUI_BallPage

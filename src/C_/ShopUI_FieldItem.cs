@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.DataTable;
 using DG.Tweening;
 
 public class ShopUI_FieldItem : MonoBehaviour 

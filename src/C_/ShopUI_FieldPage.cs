@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Script.DataTable;
 using System.Collections.Generic;
-using CustomUI;
 using UnityEngine.UI;
-using DialogTool;
 using DG.Tweening;
 using GameAnalyticsSDK;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using CustomUI;
-using Assets.Script.DataTable;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.Events;

@@ -87,7 +87,7 @@ public class CommonFunction
     /// 领取礼包
     /// </summary>
     /// <param name="packID"></param>
-    public static void SendReceivePack(PackageTypeEnum packID, OpenPackageUIEnum uiID, bool isSelf, bool canGet,bool isdouble)
+    public static void SendReceivePack(PackageTypeEnum packID, OpenPackageUIEnum uiID, bool isSelf, bool canGet,bool isdouble = false)
     {
         string sendStr = string.Empty;
         sendStr += SendeObjectContent("zeusVersion", sdk_versions) + ";";
@@ -129,7 +129,7 @@ public class CommonFunction
     /// 领取礼包成功
     /// </summary>
     /// <param name="packID"></param>
-    public static void SendReceiveSuccess(PackageTypeEnum packID, OpenPackageUIEnum uiID, bool isSelf, bool canGet, bool isdouble)
+    public static void SendReceiveSuccess(PackageTypeEnum packID, OpenPackageUIEnum uiID, bool isSelf, bool canGet, bool isdouble = false)
     {
         string sendStr = string.Empty;
         sendStr += SendeObjectContent("zeusVersion", sdk_versions) + ";";

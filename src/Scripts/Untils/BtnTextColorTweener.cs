@@ -1,4 +1,3 @@
-using UnityEngine.Audio;
 
 namespace UnityEngine.UI
 {

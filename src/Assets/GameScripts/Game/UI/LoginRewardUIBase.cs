@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class LoginRewardUIBase : UIComAnimEye
+public partial class LoginRewardUIBase : UIComAnimEye
 {
     public Transform Tran_UIRoot;	
 	public GameObject Gobj_Center;	

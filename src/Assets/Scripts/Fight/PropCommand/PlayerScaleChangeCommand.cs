@@ -13,7 +13,7 @@ namespace Fight
             public float ScaleFactor = 0.5f;
 
             public PlayerScaleChangeCommand(PlayerControl p, float dur,float factor) :
-                base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One ? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
+                base(EPropType.PlayerScaleChanger, p.PlayerIndex == EPlayerIndex.One ? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
             {
                 target = p;
                 Duration = dur;

@@ -225,7 +225,7 @@ namespace Fight.Props
             }
         }
 
-        public void Clear(bool clearForeverProp)
+        public void Clear(bool clearForeverProp = true)
         {
             for (int i = PropList.Count - 1; i >= 0; i--)
             {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 该类由工具生成，不允许手动修改！！
 /// </summary>
-public class SettingUIBase : UIComAnimEye
+public partial class SettingUIBase : UIComAnimEye
 {
     public Transform Tran_UIRoot;
     public Text Txt_GoldNum;

@@ -1,0 +1,7 @@
+namespace Fight
+{
+    public interface IGoalEffect
+    {
+        void PlayEffect(EPlayerIndex index);
+    }
+}

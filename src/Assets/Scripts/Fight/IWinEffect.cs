@@ -1,0 +1,9 @@
+namespace Fight
+{
+    public interface IWinEffect
+    {
+        void PlayEffect(EPlayerIndex index);
+
+        void HideEffect();
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for Unity's assets (UnityEngine): TextAsset (a config file's text), ScriptableObject, and the art that is
+// missing here (Sprite, Texture, AudioClip): blank objects named after the asset.
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private readonly byte[] _bytes;
+
+        public TextAsset()
+            : this(new byte[0])
+        {
+        }
+
+        public TextAsset(string text)
+            : this(Encoding.UTF8.GetBytes(text ?? ""))
+        {
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            _bytes = bytes;
+        }
+
+        public string text
+        {
+            get
+            {
+                string text = Encoding.UTF8.GetString(_bytes);
+                return text.Length > 0 && text[0] == '\uFEFF' ? text.Substring(1) : text;
+            }
+        }
+
+        public byte[] bytes
+        {
+            get { return _bytes; }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        // Awake and OnEnable run when the instance is made, as in Unity.
+        public static ScriptableObject CreateInstance(System.Type type)
+        {
+            ScriptableObject instance = (ScriptableObject)System.Activator.CreateInstance(type, true);
+            instance.name = "";
+            EngineHost.Call(instance, "Awake", null, false);
+            EngineHost.Call(instance, "OnEnable", null, false);
+            return instance;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+    }
+
+    public class Texture : Object
+    {
+    }
+
+    public sealed class Sprite : Object
+    {
+    }
+
+    // A sound that is not here: it lasts no time.
+    public sealed class AudioClip : Object
+    {
+        public float length
+        {
+            get { return 0f; }
+        }
+    }
+}

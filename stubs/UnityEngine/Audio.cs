@@ -1,0 +1,101 @@
+// Stand-in for Unity's AudioSource and AudioListener (UnityEngine): they hold what the code sets; no sound is made.
+// A clip plays for its length (0 for the missing art) unless it loops.
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        [SerializeField]
+        private AudioClip _clip;
+        [SerializeField]
+        private bool _loop;
+        [SerializeField]
+        private float _volume = 1f;
+        [SerializeField]
+        private float _pitch = 1f;
+        [SerializeField]
+        private bool _mute;
+        [SerializeField]
+        private bool _playOnAwake = true;
+        private bool _playing;
+        private float _startedAt;
+
+        public AudioClip clip
+        {
+            get { return _clip; }
+            set { _clip = value; }
+        }
+
+        public bool loop
+        {
+            get { return _loop; }
+            set { _loop = value; }
+        }
+
+        public float volume
+        {
+            get { return _volume; }
+            set { _volume = Mathf.Clamp01(value); }
+        }
+
+        public float pitch
+        {
+            get { return _pitch; }
+            set { _pitch = value; }
+        }
+
+        public bool mute
+        {
+            get { return _mute; }
+            set { _mute = value; }
+        }
+
+        public bool playOnAwake
+        {
+            get { return _playOnAwake; }
+            set { _playOnAwake = value; }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (!_playing || _clip == null || !isActiveAndEnabled)
+                {
+                    return false;
+                }
+                return _loop || Time.unscaledTime - _startedAt < _clip.length;
+            }
+        }
+
+        public void Play()
+        {
+            _playing = true;
+            _startedAt = Time.unscaledTime;
+        }
+
+        public void Stop()
+        {
+            _playing = false;
+        }
+
+        public void Pause()
+        {
+            _playing = false;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
+    }
+
+    public sealed class AudioListener : Behaviour
+    {
+        public static bool pause { get; set; }
+
+        public static float volume { get; set; } = 1f;
+    }
+}

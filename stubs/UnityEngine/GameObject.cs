@@ -1,0 +1,336 @@
+// Stand-in for Unity's GameObject (UnityEngine): active flags, components (Awake/OnEnable when added to an active
+// object; [RequireComponent] honoured), is-T lookups, SendMessage and Find. A placeholder (an object of the
+// unwritten scene or of missing art, its children and clones) makes what the code looks up: a missing child
+// (Transform.Find) and a missing concrete component (GetComponent<T>).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> _components = new List<Component>();
+        internal readonly Transform _transform;
+        internal bool _activeSelf = true;
+        internal bool _placeholder;
+        internal bool _sceneRoot;
+        private string _tag = "Untagged";
+
+        public GameObject()
+            : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+            : this(name, true)
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+            : this(name, true)
+        {
+            foreach (Type type in components)
+            {
+                AddComponent(type);
+            }
+        }
+
+        // An object of the scene (a new root) or, when inScene is false, of an asset (a prefab, a placeholder asset).
+        internal GameObject(string name, bool inScene)
+        {
+            this.name = name;
+            _transform = new RectTransform();
+            _transform._gameObject = this;
+            _components.Add(_transform);
+            if (inScene)
+            {
+                EngineHost.AddRoot(this);
+            }
+        }
+
+        public Transform transform
+        {
+            get { return _transform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public int layer { get; set; }
+
+        public string tag
+        {
+            get { return _tag; }
+            set { _tag = value; }
+        }
+
+        public bool activeSelf
+        {
+            get { return _activeSelf; }
+        }
+
+        [Obsolete("use activeSelf or activeInHierarchy")]
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = _transform; t != null; t = t._parent)
+                {
+                    if (!t._gameObject._activeSelf)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        // In the scene (not a prefab asset) and not destroyed.
+        internal bool InScene
+        {
+            get { return !_destroyed && _transform.root._gameObject._sceneRoot; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return _tag == tag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (_activeSelf == value)
+            {
+                return;
+            }
+            _activeSelf = value;
+            EngineHost.RefreshTree(this);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return _transform;
+            }
+            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                {
+                    if (needed != null && GetComponent(needed) == null)
+                    {
+                        AddComponent(needed);
+                    }
+                }
+            }
+            Component component = EngineHost.NewComponent(componentType, this);
+            _components.Add(component);
+            EngineHost.RefreshComponent(component);
+            return component;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component component in _components)
+            {
+                if (type.IsInstanceOfType(component) && !component._destroyed)
+                {
+                    return component;
+                }
+            }
+            if (_placeholder && !_destroyed && CanAdd(type))
+            {
+                Component added = AddComponent(type);
+                added.MadeOnPlaceholder();
+                return added;
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            Collect(this, found, false, true);
+            return found.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        // Depth first, this object first; inactive objects only when asked.
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            if (includeInactive || activeInHierarchy)
+            {
+                Collect(this, found, includeInactive, false);
+            }
+            return found.ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = _transform; t != null; t = t._parent)
+            {
+                if (!t._gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                T[] here = t._gameObject.GetComponents<T>();
+                if (here.Length > 0)
+                {
+                    return here[0];
+                }
+            }
+            return default(T);
+        }
+
+        private static void Collect<T>(GameObject go, List<T> found, bool includeInactive, bool selfOnly)
+        {
+            foreach (Component component in go._components.ToArray())
+            {
+                if (component is T && !component._destroyed)
+                {
+                    found.Add((T)(object)component);
+                }
+            }
+            if (selfOnly)
+            {
+                return;
+            }
+            foreach (Transform child in go._transform._children.ToArray())
+            {
+                if (includeInactive || child._gameObject._activeSelf)
+                {
+                    Collect(child._gameObject, found, includeInactive, false);
+                }
+            }
+        }
+
+        private static bool CanAdd(Type type)
+        {
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+                && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
+        }
+
+        // Calls the method on every script of the object (disabled ones too, as Unity); inactive objects get nothing.
+        public void SendMessage(string methodName)
+        {
+            Send(methodName, null, false);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Send(methodName, value, true);
+        }
+
+        private void Send(string methodName, object value, bool hasValue)
+        {
+            if (_destroyed || !activeInHierarchy)
+            {
+                return;
+            }
+            bool received = false;
+            foreach (Component component in _components.ToArray())
+            {
+                MonoBehaviour script = component as MonoBehaviour;
+                if (script != null && !script._destroyed && EngineHost.Call(script, methodName, value, hasValue))
+                {
+                    received = true;
+                }
+            }
+            if (!received)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+            }
+        }
+
+        // "/X" a root, "a/b" a path, "name" any active object. A root that is not found becomes a placeholder root.
+        public static GameObject Find(string name)
+        {
+            string path = name.StartsWith("/", StringComparison.Ordinal) ? name.Substring(1) : name;
+            int slash = path.IndexOf('/');
+            string first = slash < 0 ? path : path.Substring(0, slash);
+            string rest = slash < 0 ? "" : path.Substring(slash + 1);
+            foreach (GameObject root in EngineHost.RootList())
+            {
+                if (root.name == first && root._activeSelf)
+                {
+                    return Active(root._transform.Find(rest));
+                }
+            }
+            if (!name.StartsWith("/", StringComparison.Ordinal))
+            {
+                foreach (GameObject root in EngineHost.RootList())
+                {
+                    GameObject named = FindNamed(root, first);
+                    if (named != null)
+                    {
+                        return Active(named._transform.Find(rest));
+                    }
+                }
+            }
+            GameObject placeholder = new GameObject(first);
+            placeholder._placeholder = true;
+            return Active(placeholder._transform.Find(rest));
+        }
+
+        private static GameObject Active(Transform found)
+        {
+            return found != null && found._gameObject.activeInHierarchy ? found._gameObject : null;
+        }
+
+        // The first active object of that name, depth first.
+        private static GameObject FindNamed(GameObject go, string name)
+        {
+            if (!go._activeSelf)
+            {
+                return null;
+            }
+            if (go.name == name)
+            {
+                return go;
+            }
+            foreach (Transform child in go._transform._children.ToArray())
+            {
+                GameObject found = FindNamed(child._gameObject, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+}

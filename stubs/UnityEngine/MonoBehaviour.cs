@@ -1,0 +1,96 @@
+// Stand-in for Unity's MonoBehaviour (UnityEngine): the base of scripts. The engine calls their messages by name
+// (EngineHost); Invoke timers and coroutines run in the frame loop after Update, on scaled time.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        public void Invoke(string methodName, float time)
+        {
+            EngineHost.AddInvoke(this, methodName, time, -1f);
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineHost.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke()
+        {
+            EngineHost.CancelInvoke(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost.CancelInvoke(this, methodName);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return EngineHost.IsInvoking(this, methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return EngineHost.IsInvoking(this, null);
+        }
+
+        // Runs the routine at once up to its first yield, then on later frames.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return EngineHost.StartCoroutine(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            EngineHost.StopCoroutine(this, routine, null);
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            EngineHost.StopCoroutine(this, null, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            EngineHost.StopCoroutine(this, null, null);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float _seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            _seconds = seconds;
+        }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour _owner;
+        internal readonly IEnumerator _routine;
+        internal readonly System.Collections.Generic.List<IEnumerator> _stack = new System.Collections.Generic.List<IEnumerator>();
+        internal bool _done;
+        internal float _resumeAt = -1f;
+        internal Coroutine _waitFor;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            _owner = owner;
+            _routine = routine;
+            _stack.Add(routine);
+        }
+    }
+}

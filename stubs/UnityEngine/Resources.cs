@@ -1,0 +1,131 @@
+// Stand-in for Unity's Resources (UnityEngine): assets from <output>/Resources/. A config table (<path>.txt) is a
+// TextAsset, <path>.prefab a plain prefab file (PrefabFile); any other asset is missing art: a blank placeholder
+// named after the last part of the path (a placeholder GameObject for GameObject). The same path and type give
+// the same asset each time, until UnloadAsset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public sealed class Resources
+    {
+        private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+
+        private static string BaseFolder
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.FullName + "|" + path;
+            Object asset;
+            if (_loaded.TryGetValue(key, out asset) && asset != null)
+            {
+                return asset;
+            }
+            asset = Read(path, systemTypeInstance);
+            if (asset != null)
+            {
+                _loaded[key] = asset;
+            }
+            return asset;
+        }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
+        {
+            return new ResourceRequest(Load(path, typeof(T)));
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> entry in new List<KeyValuePair<string, Object>>(_loaded))
+            {
+                if (ReferenceEquals(entry.Value, assetToUnload))
+                {
+                    _loaded.Remove(entry.Key);
+                }
+            }
+        }
+
+        private static Object Read(string path, Type type)
+        {
+            string file = Path.Combine(BaseFolder, path);
+            string assetName = Path.GetFileName(path);
+            bool wantsObject = type == typeof(Object);
+            if ((wantsObject || typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
+            {
+                GameObject prefab = PrefabFile.Read(file + ".prefab", assetName);
+                return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
+            }
+            if (wantsObject || type == typeof(TextAsset))
+            {
+                foreach (string extension in new[] { ".txt", ".bytes", ".json" })
+                {
+                    if (File.Exists(file + extension))
+                    {
+                        TextAsset text = new TextAsset(File.ReadAllBytes(file + extension));
+                        text.name = assetName;
+                        return text;
+                    }
+                }
+            }
+            // Missing: a blank placeholder.
+            if (wantsObject || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject placeholder = new GameObject(assetName, false);
+                placeholder._placeholder = true;
+                return type == typeof(GameObject) || wantsObject ? (Object)placeholder : placeholder.GetComponent(type);
+            }
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            Object blank = typeof(ScriptableObject).IsAssignableFrom(type)
+                ? ScriptableObject.CreateInstance(type)
+                : (Object)Activator.CreateInstance(type, true);
+            blank.name = assetName;
+            return blank;
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone
+        {
+            get { return true; }
+        }
+
+        public float progress
+        {
+            get { return 1f; }
+        }
+    }
+
+    // Loaded at once: done when made.
+    public class ResourceRequest : AsyncOperation
+    {
+        private readonly Object _asset;
+
+        internal ResourceRequest(Object asset)
+        {
+            _asset = asset;
+        }
+
+        public Object asset
+        {
+            get { return _asset; }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+
+// Runs the host example as a child process, as a player would: the commands on its input, what it shows on its output.
+public static class HostRun
+{
+    public static string Play(string prefsFile, params string[] commands)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        start.Environment["PLAYERPREFS_FILE"] = prefsFile;
+        using (Process host = Process.Start(start))
+        {
+            Task<string> output = host.StandardOutput.ReadToEndAsync();
+            Task<string> errors = host.StandardError.ReadToEndAsync();
+            try
+            {
+                foreach (string command in commands)
+                {
+                    host.StandardInput.WriteLine(command);
+                }
+                host.StandardInput.WriteLine("quit");
+                host.StandardInput.Close();
+            }
+            catch (IOException)
+            {
+                // the game ended before reading every command (its quit button)
+            }
+            if (!host.WaitForExit(60000))
+            {
+                host.Kill(true);
+                throw new TimeoutException("the host did not end within 60 s:\n" + output.Result);
+            }
+            if (errors.Result.Contains("Exception:"))
+            {
+                throw new Exception("the host logged an exception:\n" + errors.Result);
+            }
+            return output.Result;
+        }
+    }
+
+    public static string NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "AirHockeyPrefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+}
