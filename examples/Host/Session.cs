@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 // The host's part: starts the game's Main object, runs the frames and carries out the player's commands,
@@ -44,9 +45,10 @@ public class Session
                     Ended = true;
                     return;
                 case "click":
-                    if (!EngineHost.Click(words[1]))
+                    string button = line.Substring(line.IndexOf(words[1], words[0].Length)).Trim();
+                    if (!EngineHost.Click(button))
                     {
-                        _output.WriteLine("no button " + words[1]);
+                        _output.WriteLine("no button " + button);
                     }
                     break;
                 case "type":
@@ -88,7 +90,7 @@ public class Session
                     EngineHost.Return();
                     break;
                 case "wait":
-                    EngineHost.Run(Number(words[1]));
+                    Wait(Number(words[1]));
                     break;
                 default:
                     _output.WriteLine("unknown command " + words[0]);
@@ -106,6 +108,21 @@ public class Session
     private static float Number(string word)
     {
         return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    // Lets the game run at 60 frames a second of the wall clock too, since the game also reads the clock (a share's return).
+    private static void Wait(float seconds)
+    {
+        DateTime start = DateTime.Now;
+        for (int frame = 1; frame <= Math.Round(seconds * 60); frame++)
+        {
+            EngineHost.Frame();
+            TimeSpan due = TimeSpan.FromSeconds(frame / 60.0) - (DateTime.Now - start);
+            if (due > TimeSpan.Zero)
+            {
+                Thread.Sleep(due);
+            }
+        }
     }
 
     private GameObject Find(string path)

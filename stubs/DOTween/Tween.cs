@@ -312,10 +312,13 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        // complete = true: jumps to the end and fires OnComplete first.
+        // complete = true: jumps to the end and fires OnComplete first. A tween never made is ignored, as DOTween does.
         public static void Kill(this Tween t, bool complete = false)
         {
-            t.Finish(complete);
+            if (t != null)
+            {
+                t.Finish(complete);
+            }
         }
 
         public static bool IsPlaying(this Tween t)

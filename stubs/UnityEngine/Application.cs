@@ -28,16 +28,6 @@ namespace UnityEngine
             get { return "com.airhockey.game"; }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
         public static NetworkReachability internetReachability
         {
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
@@ -54,24 +44,11 @@ namespace UnityEngine
                     case "zh":
                         return SystemLanguage.Chinese;
                     case "en":
+                    case "iv":
+                        // the invariant culture too
                         return SystemLanguage.English;
-                    case "ja":
-                        return SystemLanguage.Japanese;
-                    case "ko":
-                        return SystemLanguage.Korean;
-                    case "fr":
-                        return SystemLanguage.French;
-                    case "de":
-                        return SystemLanguage.German;
-                    case "es":
-                        return SystemLanguage.Spanish;
-                    case "ru":
-                        return SystemLanguage.Russian;
-                    case "pt":
-                        return SystemLanguage.Portuguese;
                     default:
-                        // the invariant culture ("iv") and the rest
-                        return SystemLanguage.English;
+                        return SystemLanguage.Unknown;
                 }
             }
         }
@@ -118,16 +95,6 @@ namespace UnityEngine
             Write("Error: " + Text(message));
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(string.Format(format, args));
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error: " + string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Write("Exception: " + exception);
@@ -170,13 +137,6 @@ namespace UnityEngine
     {
         Chinese = 6,
         English = 10,
-        French = 14,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        Portuguese = 28,
-        Russian = 30,
-        Spanish = 34,
         Unknown = 42
     }
 }

@@ -78,24 +78,15 @@ namespace UnityEngine
             _playing = false;
         }
 
-        public void Pause()
-        {
-            _playing = false;
-        }
-
         public void PlayOneShot(AudioClip clip)
         {
         }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
     }
 
     public sealed class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
 
-        public static float volume { get; set; } = 1f;
     }
 }

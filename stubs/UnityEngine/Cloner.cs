@@ -71,7 +71,6 @@ namespace UnityEngine
             clone._activeSelf = source._activeSelf;
             clone._placeholder = source._placeholder;
             clone.layer = source.layer;
-            clone.tag = source.tag;
             map[source] = clone;
 
             RectTransform from = (RectTransform)source._transform;
@@ -196,7 +195,7 @@ namespace UnityEngine
         }
 
         // Public or [SerializeField] instance fields of the class and its bases, not readonly or [NonSerialized].
-        private static FieldInfo[] SerializedFields(Type type)
+        internal static FieldInfo[] SerializedFields(Type type)
         {
             FieldInfo[] fields;
             if (_fields.TryGetValue(type, out fields))

@@ -2,6 +2,7 @@
 // forward to it, and the enabled flag (turning it on or off sends OnEnable/OnDisable as Unity does).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -14,9 +15,68 @@ namespace UnityEngine
         internal bool _enableSent;
         internal bool _started;
 
-        // A component that the unwritten scene would have set up (the placeholder rule) fills in its blank art.
-        internal virtual void MadeOnPlaceholder()
+        // Made by the placeholder rule: the unwritten scene had this script's references wired in the editor, so
+        // each empty serialized field of the game's own scripts (not [HideInInspector]) that holds a GameObject,
+        // a Transform or a concrete component gets a placeholder child named after the field (with that component),
+        // or the component of that type that its own object already holds. Returns the children it made, by field.
+        internal virtual Dictionary<FieldInfo, GameObject> MadeOnPlaceholder()
         {
+            Dictionary<FieldInfo, GameObject> made = new Dictionary<FieldInfo, GameObject>();
+            foreach (FieldInfo field in Cloner.SerializedFields(GetType()))
+            {
+                Type type = field.FieldType;
+                if (field.DeclaringType.Assembly == typeof(Component).Assembly || field.IsDefined(typeof(HideInInspector), false)
+                    || !(field.GetValue(this) as Object == null))
+                {
+                    continue;
+                }
+                if (type != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(type) && GameObject.CanAdd(type)) && !typeof(Transform).IsAssignableFrom(type))
+                {
+                    continue;
+                }
+                Component own = typeof(Transform).IsAssignableFrom(type) ? null : _gameObject._components.Find(c => c != this && type.IsInstanceOfType(c));
+                if (own != null)
+                {
+                    field.SetValue(this, own);
+                    continue;
+                }
+                bool had = _gameObject._transform._children.Exists(c => c.name == field.Name && !c._gameObject._destroyed);
+                GameObject child = transform.Find(field.Name).gameObject;
+                if (!had)
+                {
+                    made[field] = child;
+                }
+                object value = child;
+                if (type != typeof(GameObject))
+                {
+                    Component existing = null;
+                    foreach (Component component in child._components)
+                    {
+                        if (type.IsInstanceOfType(component))
+                        {
+                            existing = component;
+                            break;
+                        }
+                    }
+                    value = existing ?? child.AddComponent(type);
+                }
+                field.SetValue(this, value);
+            }
+            return made;
+        }
+
+        // After Awake: a child made for a field that the script then pointed elsewhere (it looked its own up) goes.
+        internal void DropUnusedPlaceholders(Dictionary<FieldInfo, GameObject> made)
+        {
+            foreach (KeyValuePair<FieldInfo, GameObject> pair in made)
+            {
+                object value = pair.Key.GetValue(this);
+                GameObject held = value is Component c ? c._gameObject : value as GameObject;
+                if (held != pair.Value)
+                {
+                    DestroyImmediate(pair.Value);
+                }
+            }
         }
 
         public GameObject gameObject
@@ -27,12 +87,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return _gameObject.transform; }
-        }
-
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
         }
 
         internal override string GetName()
@@ -87,25 +141,6 @@ namespace UnityEngine
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return _gameObject.GetComponentInParent<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return _gameObject.CompareTag(tag);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            _gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            _gameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component

@@ -70,13 +70,7 @@ namespace UnityEngine
                 Time._inFixedStep = true;
                 try
                 {
-                    foreach (MonoBehaviour script in LiveScripts())
-                    {
-                        if (script._started)
-                        {
-                            Call(script, "FixedUpdate", null, false);
-                        }
-                    }
+                    SendToStarted(LiveScripts(), "FixedUpdate");
                     foreach (Component body in SceneComponents(typeof(Rigidbody2D), true))
                     {
                         ((Rigidbody2D)body).Step(Time.fixedDeltaTime);
@@ -561,7 +555,8 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (coroutine._resumeAt > Time.time)
+                // one step a frame: a coroutine started in this frame's Update goes on in the next one
+                if (coroutine._resumeAt > Time.time || coroutine._steppedFrame == Time.frameCount)
                 {
                     continue;
                 }
@@ -574,6 +569,7 @@ namespace UnityEngine
         {
             coroutine._waitFor = null;
             coroutine._resumeAt = -1f;
+            coroutine._steppedFrame = Time.frameCount;
             while (coroutine._stack.Count > 0)
             {
                 IEnumerator top = coroutine._stack[coroutine._stack.Count - 1];

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _placeholder;
         internal bool _sceneRoot;
-        private string _tag = "Untagged";
 
         public GameObject()
             : this("New Game Object")
@@ -61,12 +60,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public string tag
-        {
-            get { return _tag; }
-            set { _tag = value; }
-        }
-
         public bool activeSelf
         {
             get { return _activeSelf; }
@@ -100,11 +93,6 @@ namespace UnityEngine
             get { return !_destroyed && _transform.root._gameObject._sceneRoot; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return _tag == tag;
-        }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value)
@@ -122,6 +110,12 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            return Add(componentType, false);
+        }
+
+        // onPlaceholder: made by the placeholder rule, it is first set up as the unwritten scene had it.
+        private Component Add(Type componentType, bool onPlaceholder)
+        {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
                 return _transform;
@@ -138,7 +132,12 @@ namespace UnityEngine
             }
             Component component = EngineHost.NewComponent(componentType, this);
             _components.Add(component);
+            Dictionary<System.Reflection.FieldInfo, GameObject> made = onPlaceholder ? component.MadeOnPlaceholder() : null;
             EngineHost.RefreshComponent(component);
+            if (made != null)
+            {
+                component.DropUnusedPlaceholders(made);
+            }
             return component;
         }
 
@@ -158,9 +157,7 @@ namespace UnityEngine
             }
             if (_placeholder && !_destroyed && CanAdd(type))
             {
-                Component added = AddComponent(type);
-                added.MadeOnPlaceholder();
-                return added;
+                return Add(type, true);
             }
             return null;
         }
@@ -199,23 +196,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                if (!t._gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
-                T[] here = t._gameObject.GetComponents<T>();
-                if (here.Length > 0)
-                {
-                    return here[0];
-                }
-            }
-            return default(T);
-        }
-
         private static void Collect<T>(GameObject go, List<T> found, bool includeInactive, bool selfOnly)
         {
             foreach (Component component in go._components.ToArray())
@@ -238,7 +218,7 @@ namespace UnityEngine
             }
         }
 
-        private static bool CanAdd(Type type)
+        internal static bool CanAdd(Type type)
         {
             return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);

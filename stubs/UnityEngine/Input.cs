@@ -82,7 +82,7 @@ namespace UnityEngine
             TouchPhase phase = _pressedThisFrame ? TouchPhase.Began
                 : _releasedThisFrame ? TouchPhase.Ended
                 : _delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch(0, _fingerPosition, _delta, phase);
+            return new Touch(0, _fingerPosition, phase);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -95,20 +95,17 @@ namespace UnityEngine
     {
         private readonly int _fingerId;
         private readonly Vector2 _position;
-        private readonly Vector2 _deltaPosition;
         private readonly TouchPhase _phase;
 
-        internal Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase)
+        internal Touch(int fingerId, Vector2 position, TouchPhase phase)
         {
             _fingerId = fingerId;
             _position = position;
-            _deltaPosition = deltaPosition;
             _phase = phase;
         }
 
         public int fingerId { get { return _fingerId; } }
         public Vector2 position { get { return _position; } }
-        public Vector2 deltaPosition { get { return _deltaPosition; } }
         public TouchPhase phase { get { return _phase; } }
     }
 

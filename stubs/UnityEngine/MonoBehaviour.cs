@@ -11,16 +11,6 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, methodName, time, -1f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineHost.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineHost.CancelInvoke(this, methodName);
@@ -29,11 +19,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return EngineHost.IsInvoking(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineHost.IsInvoking(this, null);
         }
 
         // Runs the routine at once up to its first yield, then on later frames.
@@ -57,10 +42,6 @@ namespace UnityEngine
             EngineHost.StopCoroutine(this, null, null);
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction
@@ -84,6 +65,7 @@ namespace UnityEngine
         internal readonly System.Collections.Generic.List<IEnumerator> _stack = new System.Collections.Generic.List<IEnumerator>();
         internal bool _done;
         internal float _resumeAt = -1f;
+        internal int _steppedFrame = -1;
         internal Coroutine _waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)

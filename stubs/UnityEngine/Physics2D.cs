@@ -57,19 +57,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        [SerializeField]
-        private bool _isTrigger;
-
-        public bool isTrigger
-        {
-            get { return _isTrigger; }
-            set { _isTrigger = value; }
-        }
-
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponent<Rigidbody2D>(); }
-        }
     }
 
     public sealed class CircleCollider2D : Collider2D

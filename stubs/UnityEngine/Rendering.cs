@@ -9,29 +9,19 @@ namespace UnityEngine
         [SerializeField]
         private float _orthographicSize = 5f;
 
-        // The first enabled camera of an active object tagged MainCamera, else the first enabled camera.
+        // No object is tagged here: the first enabled camera of an active object.
         public static Camera main
         {
             get
             {
-                Camera first = null;
                 foreach (Component component in EngineHost.SceneComponents(typeof(Camera), true))
                 {
-                    Camera camera = (Camera)component;
-                    if (!camera.enabled)
+                    if (((Camera)component).enabled)
                     {
-                        continue;
-                    }
-                    if (camera.CompareTag("MainCamera"))
-                    {
-                        return camera;
-                    }
-                    if (first == null)
-                    {
-                        first = camera;
+                        return (Camera)component;
                     }
                 }
-                return first;
+                return null;
             }
         }
 
@@ -116,12 +106,13 @@ namespace UnityEngine
         }
 
         // The scene's renderer had a sprite: a blank one.
-        internal override void MadeOnPlaceholder()
+        internal override System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, GameObject> MadeOnPlaceholder()
         {
             if (_sprite == null)
             {
                 _sprite = new Sprite();
             }
+            return base.MadeOnPlaceholder();
         }
 
         public Color color
@@ -152,10 +143,6 @@ namespace UnityEngine
             _parameters[name] = true;
         }
 
-        public void SetBool(string name, bool value)
-        {
-            _parameters[name] = value;
-        }
     }
 
     public sealed class CanvasGroup : Behaviour

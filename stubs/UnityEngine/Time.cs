@@ -54,11 +54,6 @@ namespace UnityEngine
             get { return _time; }
         }
 
-        public static float fixedTime
-        {
-            get { return _fixedTime; }
-        }
-
         public static int frameCount
         {
             get { return _frameCount; }

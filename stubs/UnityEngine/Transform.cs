@@ -169,29 +169,13 @@ namespace UnityEngine
             return _children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent._children.IndexOf(this);
-        }
-
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null)
+            if (_parent != null)
             {
-                return;
+                _parent._children.Remove(this);
+                _parent._children.Add(this);
             }
-            _parent._children.Remove(this);
-            _parent._children.Insert(Math.Max(0, Math.Min(index, _parent._children.Count)), this);
         }
 
         public bool IsChildOf(Transform parent)
@@ -209,11 +193,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers)
         {
             _localRotation = _localRotation * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
 
         // "a/b/c" below this transform (inactive children too); "" is this transform. On a placeholder a missing

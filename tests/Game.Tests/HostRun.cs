@@ -2,6 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using Xunit;
+
+// The game keeps its state in statics, as Unity games do: tests that run it in-process take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the host example as a child process, as a player would: the commands on its input, what it shows on its output.
 public static class HostRun

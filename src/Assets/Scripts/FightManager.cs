@@ -500,6 +500,7 @@ public class FightManager : Singleton<FightManager> {
                 PunchEffect newEffect = CommonFunction.InstantiateObject<Fight.PunchEffect>(effects[0].gameObject, PunchEffRoot);
                 newEffect.ShowEffect(pos, dir, color);
                 effects.Add(newEffect);
+                break;
             }
         }
     }

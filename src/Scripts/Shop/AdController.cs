@@ -4,7 +4,7 @@ using Fight;
 // Ad policy over GameADManager: reward videos, the banner, and interstitials at the moments of a match
 public class AdController : MonoSingleton<AdController>
 {
-    // every this many finished matches, an interstitial at the next match start
+    // every this many finished matches, an interstitial as the next one starts
     private const int PLAY_TIMES_PER_AD = 3;
 
     private Action<string> _onReward;
@@ -15,7 +15,7 @@ public class AdController : MonoSingleton<AdController>
     {
         base.Init();
         GameADManager.eventAwardVideoCallBack += OnAwardVideo;
-        GameADManager.eventAwardVideoClose += OnAwardVideoClose;
+        GameADManager.eventAwardVideoClose += ClearEvent;
         if (!Singleton<PlayerData>.Instance.isRemoveBanner)
         {
             GameADManager.instance.UpdateBannerState();
@@ -48,6 +48,7 @@ public class AdController : MonoSingleton<AdController>
         return !GameADManager.instance.IncludeAD || !GameADManager.instance.IncentiveAd;
     }
 
+    // a video closed or a match started: a reward still pending is dropped
     public void ClearEvent()
     {
         _onReward = null;
@@ -67,11 +68,8 @@ public class AdController : MonoSingleton<AdController>
 
     public void GameOver(EGameType type, bool win)
     {
-        InterstitialVideoAdType moment = InterstitialVideoAdType.end;
-        if (type != EGameType.Multi)
-        {
-            moment = win ? InterstitialVideoAdType.success : InterstitialVideoAdType.failed;
-        }
+        InterstitialVideoAdType moment = type == EGameType.Multi ? InterstitialVideoAdType.end
+            : win ? InterstitialVideoAdType.success : InterstitialVideoAdType.failed;
         GameADManager.instance.ShowInterstitialVideoAd(moment.ToString());
     }
 
@@ -111,10 +109,5 @@ public class AdController : MonoSingleton<AdController>
             MonoSingleton<GameAnalyticsManager>.Instance.Ad_Incentivized(_rewardType, EAdAnaState.succeed);
             onReward(msg);
         }
-    }
-
-    private void OnAwardVideoClose()
-    {
-        _onReward = null;
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 // The shop's "video for coins" button: a watched video pays GlobalConst.SEE_ADS_AWARD, then a cool-down
 public class CoinAdsManager : Singleton<CoinAdsManager>
 {
-    private const float COOL_DOWN = 30f;
+    private const float COOL_DOWN = 15f;
 
     private UIButton _btn;
     private Text _timer;

@@ -31,47 +31,24 @@ public class GameAnalyticsManager : MonoSingleton<GameAnalyticsManager>
     public void PurchaseGoldClick(uint id) { Design("Purchase:GoldClick:" + id); }
     public void PurchaseNoAD() { Design("Purchase:NoAD"); }
 
-    public void P1Start(EGameDifficulty dif)
-    {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "1P", dif.ToString());
-    }
-
-    public void P1Finish(EGameDifficulty dif, bool win)
-    {
-        GameAnalytics.NewProgressionEvent(win ? GAProgressionStatus.Complete : GAProgressionStatus.Fail, "1P", dif.ToString());
-    }
-
-    public void P2Start()
-    {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "2P");
-    }
-
-    public void P2Finish()
-    {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "2P");
-    }
-
-    public void StageStart(uint id)
-    {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "Stage", id.ToString());
-    }
+    public void P1Start(EGameDifficulty dif) { Progression(GAProgressionStatus.Start, "1P", dif.ToString()); }
+    public void P1Finish(EGameDifficulty dif, bool win) { Progression(win ? GAProgressionStatus.Complete : GAProgressionStatus.Fail, "1P", dif.ToString()); }
+    public void P2Start() { GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "2P"); }
+    public void P2Finish() { GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "2P"); }
+    public void StageStart(uint id) { Progression(GAProgressionStatus.Start, "Stage", id.ToString()); }
+    public void TimeForWinTheStage(uint id, float seconds) { GameAnalytics.NewDesignEvent("Stage:WinTime:" + id, seconds); }
 
     // opponentScore: the opponent's goals
     public void StageComplete(uint id, int opponentScore)
     {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Stage", id.ToString());
+        Progression(GAProgressionStatus.Complete, "Stage", id.ToString());
         GameAnalytics.NewDesignEvent("Stage:Complete:" + id, opponentScore);
     }
 
     public void StageFailed(uint id, int playerScore)
     {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Stage", id.ToString());
+        Progression(GAProgressionStatus.Fail, "Stage", id.ToString());
         GameAnalytics.NewDesignEvent("Stage:Failed:" + id, playerScore);
-    }
-
-    public void TimeForWinTheStage(uint id, float seconds)
-    {
-        GameAnalytics.NewDesignEvent("Stage:WinTime:" + id, seconds);
     }
 
     public void PurchaseGoldSucceed(uint id)
@@ -83,5 +60,10 @@ public class GameAnalyticsManager : MonoSingleton<GameAnalyticsManager>
     private void Design(string eventId)
     {
         GameAnalytics.NewDesignEvent(eventId);
+    }
+
+    private void Progression(GAProgressionStatus status, string mode, string level)
+    {
+        GameAnalytics.NewProgressionEvent(status, mode, level);
     }
 }

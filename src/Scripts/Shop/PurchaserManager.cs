@@ -44,14 +44,8 @@ public class PurchaserManager
 
     public void BuyProductID(string id, Action<Product> onBought)
     {
-        Product product = GetProductsByID(id);
-        if (product == null)
-        {
-            Singleton<HintManager>.Instance.ShowHint(CommonString.GetStringByID(3));
-            return;
-        }
         _buyCallbacks[id] = onBought;
-        InlandSdkTools.instance.BuyProduct(product);
+        InlandSdkTools.instance.BuyProduct(GetProductsByID(id));
     }
 
     public void OnPurchaseSuccess(string productId)
