@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using UnityEngine;
 using Xunit;
 
 // The game keeps its state in statics, as Unity games do: tests that run it in-process take turns.
@@ -10,6 +13,15 @@ using Xunit;
 // Runs the host example as a child process, as a player would: the commands on its input, what it shows on its output.
 public static class HostRun
 {
+    public static readonly bool Chinese = Application.systemLanguage.ToString().StartsWith("Chinese");
+
+    // The tests that run the game in-process keep its PlayerPrefs in a file of their own.
+    [ModuleInitializer]
+    internal static void OwnPrefs()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", NewPrefs());
+    }
+
     public static string Play(string prefsFile, params string[] commands)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
@@ -54,5 +66,20 @@ public static class HostRun
     public static string NewPrefs()
     {
         return Path.Combine(Path.GetTempPath(), "AirHockeyPrefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+
+    // Sets one entry of a saved game (the PlayerPrefs file's lines are "key, type, value").
+    public static void Save(string prefs, string key, string type, object value)
+    {
+        List<string> lines = File.Exists(prefs) ? new List<string>(File.ReadAllLines(prefs)) : new List<string>();
+        lines.RemoveAll(l => l.StartsWith(key + "\t"));
+        lines.Add(key + "\t" + type + "\t" + value);
+        File.WriteAllLines(prefs, lines);
+    }
+
+    public static string Pref(string prefs, string key)
+    {
+        string line = Array.Find(File.ReadAllLines(prefs), l => l.StartsWith(key + "\t"));
+        return line == null ? null : line.Substring(line.LastIndexOf('\t') + 1);
     }
 }

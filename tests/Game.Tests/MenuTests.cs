@@ -11,31 +11,6 @@ using Xunit;
 // The menu's other jobs through the host, then their rules in-process: achievements, login reward, share.
 public class MenuTests
 {
-    private static readonly bool Chinese = Application.systemLanguage.ToString().StartsWith("Chinese");
-
-    static MenuTests()
-    {
-        if (Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") == null)
-        {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", HostRun.NewPrefs());
-        }
-    }
-
-    // Sets one PlayerPrefs entry of a saved game (file lines "key, type, value").
-    private static void Save(string prefs, string key, string type, object value)
-    {
-        List<string> lines = File.Exists(prefs) ? new List<string>(File.ReadAllLines(prefs)) : new List<string>();
-        lines.RemoveAll(l => l.StartsWith(key + "\t"));
-        lines.Add(key + "\t" + type + "\t" + value);
-        File.WriteAllLines(prefs, lines);
-    }
-
-    private static string Pref(string prefs, string key)
-    {
-        string line = Array.Find(File.ReadAllLines(prefs), l => l.StartsWith(key + "\t"));
-        return line == null ? null : line.Substring(line.LastIndexOf('\t') + 1);
-    }
-
     private const string MenuGold = "MenuUI/top_right/Coin/GoldNum = ";
 
     [Fact]
@@ -54,7 +29,7 @@ public class MenuTests
 
         // first blood, goal master, easy AI beaten, flawless; the first claimable one is first blood (50)
         Assert.Contains("AchievementUI/Center/lineTitle/lineTitle = 4/17\n", output);
-        Assert.Contains("00000/Name = " + (Chinese ? "首胜" : "First Blood") + "\n", output);
+        Assert.Contains("00000/Name = " + (HostRun.Chinese ? "首胜" : "First Blood") + "\n", output);
         Assert.Contains("AchievementUI/Center/Coin/GoldNum = 150\n", output);
         Assert.Contains("no button content/00000/GetCoin\n", output);
     }
@@ -70,16 +45,16 @@ public class MenuTests
         Assert.DoesNotContain("GoldNum = 400", first);
 
         // the first reward was claimed yesterday
-        Save(prefs, "Key_LastGotRewardDate", "i", LoginRewardUI.GetDateInt(DateTime.Now.AddDays(-1)));
+        HostRun.Save(prefs, "Key_LastGotRewardDate", "i", LoginRewardUI.GetDateInt(DateTime.Now.AddDays(-1)));
         string next = HostRun.Play(prefs, "click MenuUI/Center/layout/Sign", "click LoginRewardUI/Center/Claim");
         Assert.Contains("LoginRewardUI/Center/Text = 第2天\n", next);
         Assert.Contains("LoginRewardUI/Center/Coin/GoldNum = 450\n", next);
 
         // the third day gives ball skin 1002, which the shop then equips as owned
-        Save(prefs, "Key_LastGotRewardDate", "i", LoginRewardUI.GetDateInt(DateTime.Now.AddDays(-1)));
+        HostRun.Save(prefs, "Key_LastGotRewardDate", "i", LoginRewardUI.GetDateInt(DateTime.Now.AddDays(-1)));
         HostRun.Play(prefs, "click MenuUI/Center/layout/Sign", "click LoginRewardUI/Center/Claim", "click LoginRewardUI/Center/Close",
             "click MenuUI/Center/Shop", "click BallObj/Scroll View/Viewport/Content/content/00001/bg");
-        Assert.Equal("1002", Pref(prefs, "NEW_BALL_SKIN_KEY"));
+        Assert.Equal("1002", HostRun.Pref(prefs, "NEW_BALL_SKIN_KEY"));
     }
 
     [Fact]
@@ -90,7 +65,7 @@ public class MenuTests
         Assert.Contains("NextDayGiftUI/Root/BG0/Tip = 还有", today);
         Assert.DoesNotContain(MenuGold + "600", today);
 
-        Save(prefs, "key_NextDayGift_Time", "s", DateTime.Now.AddDays(-1).ToString());
+        HostRun.Save(prefs, "key_NextDayGift_Time", "s", DateTime.Now.AddDays(-1).ToString());
         string tomorrow = HostRun.Play(prefs, "click MenuUI/Center/layout/NextDay", "click NextDayGiftUI/Root/BG0/Get",
             "click MenuUI/Center/layout/NextDay");
         Assert.Contains(MenuGold + "600\n", tomorrow);
@@ -103,7 +78,7 @@ public class MenuTests
         string output = HostRun.Play(HostRun.NewPrefs(), "click MenuUI/top_right/Setting", "click SettingUI/Center/item_cdkey/btn_cdkey",
             "click CDKeyUI/Root/BG0/btn_sure", "ui", "type CDKeyUI/Root/InputField ABC123", "click CDKeyUI/Root/BG0/btn_sure");
 
-        string failed = "info = " + (Chinese ? "兑换失败" : "Redemption failed") + "\n";
+        string failed = "info = " + (HostRun.Chinese ? "兑换失败" : "Redemption failed") + "\n";
         int typed = output.LastIndexOf("pages:");
         Assert.DoesNotContain(failed, output.Substring(0, typed));
         Assert.Contains(failed, output.Substring(typed));
@@ -115,13 +90,13 @@ public class MenuTests
         string prefs = HostRun.NewPrefs();
         string output = HostRun.Play(prefs, "click MenuUI/top_right/Setting", "click SettingUI/Center/Volume", "click SettingUI/Center/Effect",
             "click SettingUI/Center/AboutUs/grid/item_email/btn_email");
-        Assert.Equal("0", Pref(prefs, "LOCAL_KEY_MUSIC"));
-        Assert.Equal("0", Pref(prefs, "NeedParticleKey"));
+        Assert.Equal("0", HostRun.Pref(prefs, "LOCAL_KEY_MUSIC"));
+        Assert.Equal("0", HostRun.Pref(prefs, "NeedParticleKey"));
         Assert.Contains("info = 复制support@contact.example成功\n", output);
 
         // restarted muted: the switch turns the sound back on
         HostRun.Play(prefs, "click MenuUI/top_right/Setting", "click SettingUI/Center/Volume");
-        Assert.Equal("1", Pref(prefs, "LOCAL_KEY_MUSIC"));
+        Assert.Equal("1", HostRun.Pref(prefs, "LOCAL_KEY_MUSIC"));
     }
 
     [Fact]

@@ -8,36 +8,6 @@ using Xunit;
 // The shop's jobs through the host, then its rules in-process (payments that the SDK stand-in never makes).
 public class ShopTests
 {
-    private static readonly bool Chinese = Application.systemLanguage.ToString().StartsWith("Chinese");
-
-    static ShopTests()
-    {
-        if (Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") == null)
-        {
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", HostRun.NewPrefs());
-        }
-    }
-
-    // A saved game: PlayerPrefs file lines "key, type, value".
-    private static string Saved(params string[] lines)
-    {
-        string prefs = HostRun.NewPrefs();
-        File.WriteAllText(prefs, string.Join("\n", lines).Replace(' ', '\t') + "\n");
-        return prefs;
-    }
-
-    private static string Pref(string prefs, string key)
-    {
-        foreach (string line in File.ReadAllLines(prefs))
-        {
-            if (line.StartsWith(key + "\t"))
-            {
-                return line.Substring(line.LastIndexOf('\t') + 1);
-            }
-        }
-        return null;
-    }
-
     private const string ShopGold = "UIRoot/Middle/ShopUI/BG/Coin/GoldNum = ";
 
     [Fact]
@@ -45,32 +15,36 @@ public class ShopTests
     {
         string poor = HostRun.NewPrefs();
         string refused = HostRun.Play(poor, "click MenuUI/Center/Shop", "click BallObj/RandomSkin");
-        Assert.Contains("info = " + (Chinese ? "金币不足" : "lack of coin") + "\n", refused);
-        Assert.Null(Pref(poor, "GOT_BALL_SKIN_KEY"));
+        Assert.Contains("info = " + (HostRun.Chinese ? "金币不足" : "lack of coin") + "\n", refused);
+        Assert.Null(HostRun.Pref(poor, "GOT_BALL_SKIN_KEY"));
 
         // 1003 and 1004 owned: the random one can only be 1005
-        string prefs = Saved("PLAYER_GOLD_KEY i 1000", "GOT_BALL_SKIN_KEY s 1001,1003,1004,");
+        string prefs = HostRun.NewPrefs();
+        HostRun.Save(prefs, "PLAYER_GOLD_KEY", "i", 1000);
+        HostRun.Save(prefs, "GOT_BALL_SKIN_KEY", "s", "1001,1003,1004,");
         string output = HostRun.Play(prefs, "click MenuUI/Center/Shop", "click BallObj/RandomSkin", "wait 3");
         Assert.Contains(ShopGold + "850\n", output);
-        Assert.Equal("1005", Pref(prefs, "NEW_BALL_SKIN_KEY"));
+        Assert.Equal("1005", HostRun.Pref(prefs, "NEW_BALL_SKIN_KEY"));
 
         // an owned one picked; the next match starts with it
         string match = HostRun.Play(prefs, "click MenuUI/Center/Shop", "click content/00002/bg", "click BG/Close", "click MenuUI/Center/MultiPlay");
-        Assert.Equal("1003", Pref(prefs, "NEW_BALL_SKIN_KEY"));
+        Assert.Equal("1003", HostRun.Pref(prefs, "NEW_BALL_SKIN_KEY"));
         Assert.Contains("pages: FightUI", match);
     }
 
     [Fact]
     public void TableSkinsUnlockAtRandomForGoldAndEquip()
     {
-        string prefs = Saved("PLAYER_GOLD_KEY i 1500", "GOT_TABLE_SKIN_KEY s 1001,1003,");
+        string prefs = HostRun.NewPrefs();
+        HostRun.Save(prefs, "PLAYER_GOLD_KEY", "i", 1500);
+        HostRun.Save(prefs, "GOT_TABLE_SKIN_KEY", "s", "1001,1003,");
         string output = HostRun.Play(prefs, "click MenuUI/Center/Shop", "click ToggleGroup/Field", "click FieldObj/RandomSkin", "wait 3");
         Assert.Contains(ShopGold + "500\n", output);
-        Assert.Equal("1004", Pref(prefs, "TABLE_SKIN_KEY"));
+        Assert.Equal("1004", HostRun.Pref(prefs, "TABLE_SKIN_KEY"));
 
         string match = HostRun.Play(prefs, "click MenuUI/Center/Shop", "click ToggleGroup/Field", "click FieldObj/Scroll View/Viewport/Content/content/00002/bg",
             "click BG/Close", "click MenuUI/Center/MultiPlay");
-        Assert.Equal("1003", Pref(prefs, "TABLE_SKIN_KEY"));
+        Assert.Equal("1003", HostRun.Pref(prefs, "TABLE_SKIN_KEY"));
         Assert.Contains("pages: FightUI", match);
     }
 
@@ -81,7 +55,7 @@ public class ShopTests
 
         Assert.Contains("00000/GoldCount = 600\n", output);
         Assert.Contains("00003/Buy/Price = ￥68\n", output);
-        Assert.Contains("info = " + (Chinese ? "购买失败" : "Purchase failed") + "\n", output);
+        Assert.Contains("info = " + (HostRun.Chinese ? "购买失败" : "Purchase failed") + "\n", output);
         Assert.DoesNotContain(ShopGold + "700", output);
     }
 
