@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 // The host's part: starts the game's Main object, runs the frames and carries out the player's commands,
 // writing what the screen shows (the open pages and the texts that appeared or changed).
@@ -173,6 +174,11 @@ public class Session
         foreach (string button in EngineHost.Buttons())
         {
             _output.WriteLine("[" + button + "]");
+        }
+        foreach (Rigidbody2D body in Object.FindObjectsOfType(typeof(Rigidbody2D)))
+        {
+            _output.WriteLine(EngineHost.PathOf(body.gameObject) + " at " + body.position.x.ToString("0.00", CultureInfo.InvariantCulture)
+                + "," + body.position.y.ToString("0.00", CultureInfo.InvariantCulture));
         }
     }
 

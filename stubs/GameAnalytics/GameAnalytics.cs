@@ -5,7 +5,6 @@ namespace GameAnalyticsSDK
 {
     public enum GAProgressionStatus
     {
-        Undefined,
         Start,
         Complete,
         Fail

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
         public RectTransform content
         {
             get { return _content; }
-            set { _content = value; }
         }
 
         public ScrollRectEvent onValueChanged

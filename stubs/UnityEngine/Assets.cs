@@ -13,11 +13,6 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string text)
-            : this(Encoding.UTF8.GetBytes(text ?? ""))
-        {
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes;
@@ -30,11 +25,6 @@ namespace UnityEngine
                 string text = Encoding.UTF8.GetString(_bytes);
                 return text.Length > 0 && text[0] == '\uFEFF' ? text.Substring(1) : text;
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return _bytes; }
         }
 
         public override string ToString()
@@ -53,11 +43,6 @@ namespace UnityEngine
             EngineHost.Call(instance, "Awake", null, false);
             EngineHost.Call(instance, "OnEnable", null, false);
             return instance;
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
         }
     }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
         [SerializeField]
         private float _pitch = 1f;
         [SerializeField]
-        private bool _mute;
-        [SerializeField]
         private bool _playOnAwake = true;
         private bool _playing;
         private float _startedAt;
@@ -43,12 +41,6 @@ namespace UnityEngine
             set { _pitch = value; }
         }
 
-        public bool mute
-        {
-            get { return _mute; }
-            set { _mute = value; }
-        }
-
         public bool playOnAwake
         {
             get { return _playOnAwake; }
@@ -71,11 +63,6 @@ namespace UnityEngine
         {
             _playing = true;
             _startedAt = Time.unscaledTime;
-        }
-
-        public void Stop()
-        {
-            _playing = false;
         }
 
         public void PlayOneShot(AudioClip clip)

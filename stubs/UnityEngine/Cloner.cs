@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, FieldInfo[]> _fields = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, KeyValuePair<Vector3, Quaternion>? placement)
+        internal static Object Clone(Object original)
         {
             if (original == null)
             {
@@ -39,28 +39,8 @@ namespace UnityEngine
                 }
             }
 
-            // Into the scene, placed as asked, then the scripts wake up.
-            Transform t = clone._transform;
-            if (parent != null)
-            {
-                t._parent = parent;
-                parent._children.Add(t);
-                if (worldPositionStays)
-                {
-                    Transform source = sourceObject._transform;
-                    t.position = source.position;
-                    t.rotation = source.rotation;
-                }
-            }
-            else
-            {
-                EngineHost.AddRoot(clone);
-            }
-            if (placement.HasValue)
-            {
-                t.position = placement.Value.Key;
-                t.rotation = placement.Value.Value;
-            }
+            // Into the scene as a root, then the scripts wake up.
+            EngineHost.AddRoot(clone);
             EngineHost.RefreshTree(clone);
             return map[original];
         }

@@ -462,22 +462,16 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public float Due;
-            public float Repeat;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            _invokes.Add(new InvokeTimer { Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat });
+            _invokes.Add(new InvokeTimer { Owner = owner, Method = method, Due = Time.time + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             _invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _invokes.Exists(i => ReferenceEquals(i.Owner, owner) && (method == null || i.Method == method));
         }
 
         private static void RunInvokes()
@@ -493,14 +487,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (timer.Repeat > 0f)
-                {
-                    timer.Due += timer.Repeat;
-                }
-                else
-                {
-                    _invokes.Remove(timer);
-                }
+                _invokes.Remove(timer);
                 if (!Call(timer.Owner, timer.Method, null, false))
                 {
                     Debug.LogError("Trying to Invoke method: " + timer.Owner.GetType().Name + "." + timer.Method + " couldn't be called.");
@@ -522,18 +509,6 @@ namespace UnityEngine
             _coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine coroutine, IEnumerator routine)
-        {
-            foreach (Coroutine c in _coroutines.ToArray())
-            {
-                if (ReferenceEquals(c._owner, owner) && (coroutine == null || ReferenceEquals(c, coroutine)) && (routine == null || ReferenceEquals(c._routine, routine)))
-                {
-                    c._done = true;
-                    _coroutines.Remove(c);
-                }
-            }
         }
 
         private static void RunCoroutines()
@@ -667,40 +642,10 @@ namespace UnityEngine
             SendContact(b, "OnCollisionEnter2D", toB);
         }
 
-        public static bool Hit(string a, string b)
-        {
-            GameObject first = FindByPath(a);
-            GameObject second = FindByPath(b);
-            if (first == null || second == null)
-            {
-                return false;
-            }
-            Hit(first, second);
-            return true;
-        }
-
         // a enters b's trigger: OnTriggerEnter2D to the scripts of both, each with the other's Collider2D.
         public static void Enter(GameObject a, GameObject b)
         {
             Trigger(a, b, "OnTriggerEnter2D");
-        }
-
-        public static bool Enter(string a, string b)
-        {
-            GameObject first = FindByPath(a);
-            GameObject second = FindByPath(b);
-            if (first == null || second == null)
-            {
-                return false;
-            }
-            Enter(first, second);
-            return true;
-        }
-
-        // a leaves b's trigger: OnTriggerExit2D to both.
-        public static void Exit(GameObject a, GameObject b)
-        {
-            Trigger(a, b, "OnTriggerExit2D");
         }
 
         private static void Trigger(GameObject a, GameObject b, string message)

@@ -16,11 +16,6 @@ namespace UnityEngine
         internal bool _placeholder;
         internal bool _sceneRoot;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
             : this(name, true)
         {
@@ -63,13 +58,6 @@ namespace UnityEngine
         public bool activeSelf
         {
             get { return _activeSelf; }
-        }
-
-        [Obsolete("use activeSelf or activeInHierarchy")]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public bool activeInHierarchy
@@ -122,7 +110,7 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                foreach (Type needed in new[] { require.m_Type0 })
                 {
                     if (needed != null && GetComponent(needed) == null)
                     {
@@ -225,11 +213,6 @@ namespace UnityEngine
         }
 
         // Calls the method on every script of the object (disabled ones too, as Unity); inactive objects get nothing.
-        public void SendMessage(string methodName)
-        {
-            Send(methodName, null, false);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             Send(methodName, value, true);

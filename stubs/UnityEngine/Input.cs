@@ -9,11 +9,8 @@ namespace UnityEngine
         private static bool _fingerDown;
         private static Vector2 _fingerPosition;
         private static bool _wasDown;
-        private static Vector2 _lastPosition;
         private static bool _down;
-        private static bool _pressedThisFrame;
         private static bool _releasedThisFrame;
-        private static Vector2 _delta;
         private static readonly HashSet<KeyCode> _keysPending = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
 
@@ -32,9 +29,7 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             _down = _fingerDown;
-            _pressedThisFrame = _fingerDown && !_wasDown;
             _releasedThisFrame = !_fingerDown && _wasDown;
-            _delta = _fingerDown && _wasDown ? _fingerPosition - _lastPosition : Vector2.zero;
             _keysDown.Clear();
             _keysDown.UnionWith(_keysPending);
             _keysPending.Clear();
@@ -43,7 +38,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             _wasDown = _down;
-            _lastPosition = _fingerPosition;
             _keysDown.Clear();
         }
 
@@ -57,17 +51,7 @@ namespace UnityEngine
             return button == 0 && _down;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && _pressedThisFrame;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && _releasedThisFrame;
-        }
-
-        // The finger counts during the frame it is lifted (phase Ended).
+        // The finger counts during the frame it is lifted.
         public static int touchCount
         {
             get { return _down || _releasedThisFrame ? 1 : 0; }
@@ -79,10 +63,7 @@ namespace UnityEngine
             {
                 throw new System.ArgumentException("Index out of bounds.");
             }
-            TouchPhase phase = _pressedThisFrame ? TouchPhase.Began
-                : _releasedThisFrame ? TouchPhase.Ended
-                : _delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch(0, _fingerPosition, phase);
+            return new Touch(_fingerPosition);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -93,34 +74,18 @@ namespace UnityEngine
 
     public struct Touch
     {
-        private readonly int _fingerId;
         private readonly Vector2 _position;
-        private readonly TouchPhase _phase;
 
-        internal Touch(int fingerId, Vector2 position, TouchPhase phase)
+        internal Touch(Vector2 position)
         {
-            _fingerId = fingerId;
             _position = position;
-            _phase = phase;
         }
 
-        public int fingerId { get { return _fingerId; } }
         public Vector2 position { get { return _position; } }
-        public TouchPhase phase { get { return _phase; } }
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public struct Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Max(float a, float b) { return a > b ? a : b; }
@@ -15,11 +14,6 @@ namespace UnityEngine
         public static int Min(int a, int b) { return a < b ? a : b; }
 
         public static float Clamp(float value, float min, float max)
-        {
-            return value < min ? min : value > max ? max : value;
-        }
-
-        public static int Clamp(int value, int min, int max)
         {
             return value < min ? min : value > max ? max : value;
         }

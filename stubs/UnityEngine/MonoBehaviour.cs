@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time)
         {
-            EngineHost.AddInvoke(this, methodName, time, -1f);
+            EngineHost.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke(string methodName)
@@ -16,32 +16,11 @@ namespace UnityEngine
             EngineHost.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return EngineHost.IsInvoking(this, methodName);
-        }
-
         // Runs the routine at once up to its first yield, then on later frames.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineHost.StartCoroutine(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineHost.StopCoroutine(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutine(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineHost.StopCoroutine(this, null, null);
-        }
-
     }
 
     public class YieldInstruction
@@ -61,7 +40,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly IEnumerator _routine;
         internal readonly System.Collections.Generic.List<IEnumerator> _stack = new System.Collections.Generic.List<IEnumerator>();
         internal bool _done;
         internal float _resumeAt = -1f;
@@ -71,7 +49,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _routine = routine;
             _stack.Add(routine);
         }
     }

@@ -71,15 +71,10 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        // Applied at the end of the frame (or after `t` seconds of game time).
+        // Applied at the end of the frame.
         public static void Destroy(Object obj)
         {
             EngineHost.DestroyLater(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            EngineHost.DestroyLater(obj, t);
         }
 
         [Obsolete("use Object.Destroy instead.")]
@@ -93,38 +88,9 @@ namespace UnityEngine
             EngineHost.DestroyNow(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, false, new KeyValuePair<Vector3, Quaternion>(position, rotation));
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false, new KeyValuePair<Vector3, Quaternion>(position, rotation));
+            return (T)Cloner.Clone(original);
         }
 
         // The first component of `type` on an active object of the scene.
@@ -135,11 +101,6 @@ namespace UnityEngine
                 return component;
             }
             return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
 
         // An array of the element type itself (FindObjectsOfType(typeof(X)) as X[] works, as in Unity).

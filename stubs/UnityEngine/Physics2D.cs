@@ -8,8 +8,6 @@ namespace UnityEngine
         private Vector2 _velocity;
         [SerializeField]
         private float _drag;
-        [SerializeField]
-        private bool _isKinematic;
 
         // The object's world position (x, y).
         public Vector2 position
@@ -30,12 +28,6 @@ namespace UnityEngine
             set { _drag = value; }
         }
 
-        public bool isKinematic
-        {
-            get { return _isKinematic; }
-            set { _isKinematic = value; }
-        }
-
         public void MovePosition(Vector2 position)
         {
             this.position = position;
@@ -44,7 +36,7 @@ namespace UnityEngine
         // One fixed step: damping (v *= 1 / (1 + dt * drag)), then the move.
         internal void Step(float dt)
         {
-            if (!_isKinematic && _drag > 0f)
+            if (_drag > 0f)
             {
                 _velocity = _velocity * (1f / (1f + dt * _drag));
             }
@@ -67,7 +59,6 @@ namespace UnityEngine
         public float radius
         {
             get { return _radius; }
-            set { _radius = value; }
         }
     }
 
@@ -89,11 +80,6 @@ namespace UnityEngine
         public Rigidbody2D rigidbody
         {
             get { return Existing<Rigidbody2D>(_other); }
-        }
-
-        public Collider2D collider
-        {
-            get { return Existing<Collider2D>(_other); }
         }
 
         // Not through GetComponent: on a placeholder that would add one.

@@ -41,10 +41,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         public static Quaternion Euler(float x, float y, float z)

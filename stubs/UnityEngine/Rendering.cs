@@ -5,8 +5,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         [SerializeField]
-        private bool _orthographic = true;
-        [SerializeField]
         private float _orthographicSize = 5f;
 
         // No object is tagged here: the first enabled camera of an active object.
@@ -23,12 +21,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        public bool orthographic
-        {
-            get { return _orthographic; }
-            set { _orthographic = value; }
         }
 
         public float orthographicSize
@@ -126,21 +118,14 @@ namespace UnityEngine
     {
     }
 
-    // Holds the state played and the parameters set; no animation runs.
+    // Holds the state played; no animation runs.
     public sealed class Animator : Behaviour
     {
-        private readonly System.Collections.Generic.Dictionary<string, object> _parameters = new System.Collections.Generic.Dictionary<string, object>();
-
         private string _state;
 
         public void Play(string stateName)
         {
             _state = stateName;
-        }
-
-        public void SetTrigger(string name)
-        {
-            _parameters[name] = true;
         }
 
     }
@@ -149,27 +134,11 @@ namespace UnityEngine
     {
         [SerializeField]
         private float _alpha = 1f;
-        [SerializeField]
-        private bool _interactable = true;
-        [SerializeField]
-        private bool _blocksRaycasts = true;
 
         public float alpha
         {
             get { return _alpha; }
             set { _alpha = Mathf.Clamp01(value); }
-        }
-
-        public bool interactable
-        {
-            get { return _interactable; }
-            set { _interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return _blocksRaycasts; }
-            set { _blocksRaycasts = value; }
         }
     }
 }

@@ -68,7 +68,6 @@ namespace UnityEngine
         public static float fixedDeltaTime
         {
             get { return _fixedDeltaTime; }
-            set { _fixedDeltaTime = value; }
         }
     }
 }

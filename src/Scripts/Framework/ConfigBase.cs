@@ -95,10 +95,6 @@ namespace Assets.Config
             {
                 field.SetValue(row, Enum.Parse(type, cell));
             }
-            else if (type == typeof(bool))
-            {
-                field.SetValue(row, cell == "1" || cell.Equals("true", StringComparison.OrdinalIgnoreCase));
-            }
             else
             {
                 field.SetValue(row, Convert.ChangeType(cell, type, CultureInfo.InvariantCulture));

@@ -44,6 +44,7 @@ public class Main : MonoSingleton<Main>
         }
 
         SoundManager.Instance.Initialize();
+        SoundManager.Instance.PlayerBG("menu_music");
         ShakePhone.Instance.Initialize();
         _ = RateManager.Instance;
         AchieveManager.Instance.Initialize();
@@ -133,7 +134,6 @@ public class FightState : Main.State
     private static readonly string[] Pages =
     {
         FightUI.NAME, PauseUI.NAME, FightOverUI.NAME, StageSettlementUI.NAME,
-        MenuUI.NAME, BGUI.NAME, DifficultyUI.NAME, LevelUI.NAME,
     };
 
     public override void Enter()

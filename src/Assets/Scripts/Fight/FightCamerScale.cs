@@ -4,7 +4,6 @@ using UnityEngine;
 public class FightCamerScale : MonoSingleton<FightCamerScale>
 {
     private const float TALL_SCREEN = 2f;          // height / width from which the banner fits under the table
-    private const float PIXELS_PER_UNIT = 100f;
 
     public float oriBannerH = 150f;               // banner height in UI pixels (1080 x 1920 canvas)
     public bool DontNeedBannerScale;
@@ -32,7 +31,7 @@ public class FightCamerScale : MonoSingleton<FightCamerScale>
 
         if (DontNeedBannerScale)
         {
-            _fightCam.transform.localPosition = _oriPos - new Vector3(0, GetPosDelta(), 0);
+            _fightCam.transform.localPosition = _oriPos + new Vector3(0, GetPosDelta(), 0);
         }
         else
         {
@@ -40,10 +39,10 @@ public class FightCamerScale : MonoSingleton<FightCamerScale>
         }
     }
 
-    // Half the banner's height in world units: the table moves up by it.
+    // The camera's shift, down by half the banner's height in world units: the table moves up by it.
     public float GetPosDelta()
     {
-        return oriBannerH / Screen.height * _oriSize;
+        return -oriBannerH / Screen.height * _oriSize;
     }
 
     public float GetScaleFactor()
