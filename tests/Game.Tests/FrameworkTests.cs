@@ -86,35 +86,6 @@ public class FrameworkTests
         Assert.Equal(0, other);
     }
 
-    private class Listener : IObserver
-    {
-        public List<uint> Ids;
-        public List<object[]> Got = new List<object[]>();
-
-        public Listener(params uint[] ids)
-        {
-            Ids = ids == null ? null : new List<uint>(ids);
-        }
-
-        public void OnRegister()
-        {
-        }
-
-        public void OnRemove()
-        {
-        }
-
-        public List<uint> NotificationRegister()
-        {
-            return Ids;
-        }
-
-        public void NotificationHandle(uint msgID, params object[] content)
-        {
-            Got.Add(content);
-        }
-    }
-
     [Fact]
     public void MessagesShareOneIdSpace()
     {

@@ -140,29 +140,6 @@ public class MenuTests
         Assert.DoesNotContain("HintItem(Clone)/", output.Substring(output.LastIndexOf("pages:")));
     }
 
-    private class Listener : IObserver
-    {
-        public int Got;
-
-        public void OnRegister()
-        {
-        }
-
-        public void OnRemove()
-        {
-        }
-
-        public List<uint> NotificationRegister()
-        {
-            return new List<uint> { 21u };
-        }
-
-        public void NotificationHandle(uint msgID, params object[] content)
-        {
-            Got++;
-        }
-    }
-
     private static AchieveManager FreshAchievements()
     {
         ConfigManager.Instance.Initialize();
@@ -276,12 +253,12 @@ public class MenuTests
     {
         AchieveManager achieve = FreshAchievements();
         PlayerData.Instance.Initialize();
-        Listener menu = new Listener();
+        Listener menu = new Listener(21u);
         MessageCenter.Instance.RegisterObserver(menu);
 
         Match(EGameType.Single, 101, 7, 3);
         Assert.Equal(2, achieve.CanGetAwardCount);
-        Assert.Equal(1, menu.Got);
+        Assert.Single(menu.Got);
 
         AchievementInfo first = Info(EAchievementType.FirstBlood);
         int gold = PlayerData.Instance.Gold;
@@ -292,7 +269,7 @@ public class MenuTests
         Assert.Equal(gold + first.Data.Award_Coin, PlayerData.Instance.Gold);
         Assert.Equal(1, achieve.CanGetAwardCount);
         Assert.Equal(2, achieve.CompletedList.Count);
-        Assert.Equal(2, menu.Got);
+        Assert.Equal(2, menu.Got.Count);
         Assert.Equal("2", PlayerPrefs.GetInt("Achieve_State_" + first.ID).ToString());
     }
 
