@@ -1,5 +1,6 @@
 // Stand-in for Unity's Java bridge (UnityEngine.AndroidJavaClass / AndroidJavaObject): the Java side is played by
-// PhoneSdk (UnityPlayer.currentActivity) and by the few Android classes GameRate reaches (Intent, Uri, String).
+// PhoneSdk (UnityPlayer.currentActivity); other Java classes and objects have nothing the game runs (GameRate, which
+// builds an Intent, is never used).
 using System;
 
 namespace UnityEngine
@@ -7,12 +8,10 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         private readonly string _className;
-        private readonly object[] _args;
 
         public AndroidJavaObject(string className, params object[] args)
         {
             _className = className;
-            _args = args;
         }
 
         public void Call(string methodName, params object[] args)
@@ -27,10 +26,6 @@ namespace UnityEngine
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
-            if (_className == "android.net.Uri" && methodName == "parse")
-            {
-                return (ReturnType)(object)new AndroidJavaObject("android.net.Uri", args);
-            }
             throw NoSuch("static method", methodName);
         }
 
@@ -39,10 +34,6 @@ namespace UnityEngine
             if (_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
             {
                 return (FieldType)(object)PhoneSdk.Activity;
-            }
-            if (_className == "android.content.Intent" && fieldName == "ACTION_VIEW")
-            {
-                return (FieldType)(object)new AndroidJavaObject("java.lang.String", "android.intent.action.VIEW");
             }
             throw NoSuch("static field", fieldName);
         }
@@ -56,12 +47,6 @@ namespace UnityEngine
         internal Exception NoSuch(string what, string name)
         {
             return new Exception("java.lang.NoSuchMethodError: no " + what + " " + name + " in " + _className);
-        }
-
-        // "java.lang.String market://..." style, for the SDK's log.
-        public override string ToString()
-        {
-            return _className + (_args == null || _args.Length == 0 ? "" : "(" + string.Join(", ", _args) + ")");
         }
     }
 

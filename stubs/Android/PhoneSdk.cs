@@ -1,8 +1,7 @@
-// Stand-in for the phone's SDK behind UnityPlayer.currentActivity (the Java side InlandSdkTools and GameRate call):
+// Stand-in for the phone's SDK behind UnityPlayer.currentActivity (the Java side InlandSdkTools calls):
 // feature switches answer yes, a reward video is ready and is watched to its end, ads and events are logged
 // ("[sdk] ..."), billing answers unpaid (pay and useCDKEY always fail). Callbacks go to the object "InlandSdk" through
 // send-message on a later frame, never inside the call.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,11 +11,11 @@ namespace UnityEngine
         internal static readonly PhoneSdk Activity = new PhoneSdk();
 
         private readonly List<Callback> _pending = new List<Callback>();
-        private bool _hooked;
 
         private PhoneSdk()
             : base("com.unity3d.player.UnityPlayerActivity")
         {
+            EngineHost.Tick += Deliver;
         }
 
         internal override object Invoke(string methodName, object[] args)
@@ -27,7 +26,6 @@ namespace UnityEngine
                 // Feature switches and "is it there" questions.
                 case "includeAD":
                 case "showState":
-                case "showLogin":
                 case "showBuy":
                 case "showMarket":
                 case "showADTip":
@@ -47,22 +45,16 @@ namespace UnityEngine
                 case "useCDKEY":
                     Later("UseRedemptionFailed", (string)args[0]);
                     return null;
-                case "getPayAmount":
-                case "getNoAdAmount":
-                    return 0f;
                 case "gotoMarket":
                     Later("GotoMarketCallBack", "");
                     return null;
-                // The share sheet and the market app take the phone away from the game until the host returns.
+                // The share sheet takes the phone away from the game until the host returns.
                 case "share":
-                case "startActivity":
                     Later(null, null);
                     return null;
                 case "exit":
                     Application.Quit();
                     return null;
-                case "getStandardTime":
-                    return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                 case "GetSDKVersion":
                     return "1.0";
                 // The clipboard takes the text; QQ is not installed.
@@ -70,42 +62,15 @@ namespace UnityEngine
                     return true;
                 case "skipQQChat":
                     return false;
-                // No server parameters are set.
-                case "GetConfigString":
-                    return "";
-                case "GetConfigInt":
-                    return 0;
-                case "GetConfigLong":
-                    return 0L;
-                case "GetConfigFloat":
-                    return 0f;
-                case "GetConfigDouble":
-                    return 0d;
-                case "GetConfigBoolean":
-                    return false;
-                // Accepted and logged: level and custom events, payment statistics, banners, interstitials, native ads.
-                case "startLevel":
-                case "failLevel":
-                case "finishLevel":
-                case "onUnlockStage":
-                case "savePlayerInfo":
-                case "pay3":
-                case "checkPay":
+                // Accepted and logged: custom events, banners, interstitials, native ads.
                 case "CustomEvent":
-                case "CustomEventMap":
-                case "CustomEventMapString":
                 case "CustomEventObject":
-                case "gameForum":
-                case "callPhone":
-                case "joinQQGroup":
                 case "openBannerADBottom":
-                case "openBannerADTop":
                 case "closeBannerAD":
                 case "openInterstitialAD":
                 case "showInterstitialVideoAd":
                 case "showNativeAd":
                 case "hideNativeAd":
-                case "closeNativeAd":
                 case "setNativeAdSize":
                     return null;
                 default:
@@ -116,11 +81,6 @@ namespace UnityEngine
         // method null = the app goes to the background.
         private void Later(string method, string arg)
         {
-            if (!_hooked)
-            {
-                _hooked = true;
-                EngineHost.Tick += Deliver;
-            }
             _pending.Add(new Callback { Frame = Time.frameCount, Method = method, Arg = arg });
         }
 

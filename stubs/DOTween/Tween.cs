@@ -31,9 +31,9 @@ namespace DG.Tweening
         Fast
     }
 
-    public abstract class Tween
+    public sealed class Tweener
     {
-        private static readonly List<Tween> _running = new List<Tween>();
+        private static readonly List<Tweener> _running = new List<Tweener>();
 
         internal Ease _ease = Ease.OutQuad;
         internal float _delay;
@@ -43,39 +43,45 @@ namespace DG.Tweening
         internal TweenCallback _onComplete;
         internal bool _active = true;
 
+        private readonly UnityEngine.Object _target;
         private readonly float _duration;
-        private bool _started;
+        private readonly Func<float[]> _get;
+        private readonly Action<float[]> _set;
+        private readonly float[] _end;
+        private readonly bool _angles;
+        private readonly int _vibrato;
         private float _elapsed;
+        private float[] _start;
+        private float[] _change;
 
-        static Tween()
+        static Tweener()
         {
             EngineHost.Tick += Update;
         }
 
-        internal Tween(float duration)
+        // A tween from the target's current value to end; angles: the change takes the shortest way round (RotateMode.Fast).
+        internal Tweener(UnityEngine.Object target, float duration, Func<float[]> get, Action<float[]> set, float[] end, bool angles = false)
         {
+            _target = target;
             _duration = duration;
+            _get = get;
+            _set = set;
+            _end = end;
+            _angles = angles;
             _running.Add(this);
         }
 
-        internal abstract bool TargetGone { get; }
-
-        // Reads the start values (when the tween starts, after its delay).
-        internal abstract void Begin();
-
-        // Sets the value at eased position t of loop number loop.
-        internal abstract void Apply(int loop, float t);
+        // A punch: the value swings by punch around where it is, vibrato times, and comes back.
+        internal Tweener(UnityEngine.Object target, float duration, Func<float[]> get, Action<float[]> set, float[] punch, int vibrato)
+            : this(target, duration, get, set, punch)
+        {
+            _vibrato = vibrato;
+        }
 
         private static void Update()
         {
-            if (_running.Count == 0)
+            foreach (Tweener tween in _running.ToArray())
             {
-                return;
-            }
-            Tween[] now = _running.ToArray();
-            for (int i = 0; i < now.Length; i++)
-            {
-                Tween tween = now[i];
                 if (!tween._active)
                 {
                     continue;
@@ -94,7 +100,7 @@ namespace DG.Tweening
 
         private void Step(float dt)
         {
-            if (TargetGone)
+            if (_target == null)
             {
                 Stop();
                 return;
@@ -108,11 +114,6 @@ namespace DG.Tweening
                 }
                 dt = -_delay;
                 _delay = 0;
-            }
-            if (!_started)
-            {
-                _started = true;
-                Begin();
             }
             _elapsed += dt;
             if (_loops >= 0 && _elapsed >= _duration * Math.Max(_loops, 1))
@@ -130,15 +131,10 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (!complete || TargetGone)
+            if (!complete || _target == null)
             {
                 Stop();
                 return;
-            }
-            if (!_started)
-            {
-                _started = true;
-                Begin();
             }
             Complete();
         }
@@ -167,6 +163,49 @@ namespace DG.Tweening
             _running.Remove(this);
         }
 
+        // Sets the value at eased position t of loop number loop; the first call (when the tween starts, after its
+        // delay) reads the start values.
+        private void Apply(int loop, float t)
+        {
+            if (_start == null)
+            {
+                _start = _get();
+                _change = new float[_start.Length];
+                for (int i = 0; i < _start.Length; i++)
+                {
+                    float change = _vibrato > 0 ? _end[i] : _end[i] - _start[i];
+                    if (_angles)
+                    {
+                        change = ((change % 360f) + 360f) % 360f;
+                        if (change > 180f)
+                        {
+                            change -= 360f;
+                        }
+                    }
+                    _change[i] = change;
+                }
+            }
+            float part = t;
+            if (_vibrato > 0)
+            {
+                part = (1f - t) * MathF.Sin(t * _vibrato * MathF.PI);
+            }
+            if (_loopType == LoopType.Incremental)
+            {
+                part += loop;
+            }
+            float[] value = new float[_start.Length];
+            for (int i = 0; i < value.Length; i++)
+            {
+                value[i] = _start[i] + _change[i] * part;
+            }
+            if (t >= 1f && _vibrato == 0 && _loopType != LoopType.Incremental && !_angles)
+            {
+                Array.Copy(_end, value, value.Length);
+            }
+            _set(value);
+        }
+
         private float Eased(float t)
         {
             const float back = 1.70158f;
@@ -191,105 +230,22 @@ namespace DG.Tweening
         }
     }
 
-    public sealed class Tweener : Tween
-    {
-        private readonly UnityEngine.Object _target;
-        private readonly Func<float[]> _get;
-        private readonly Action<float[]> _set;
-        private readonly float[] _end;
-        private readonly bool _angles;
-        private readonly int _vibrato;
-        private readonly float _elasticity;
-        private float[] _start;
-        private float[] _change;
-
-        // A tween from the target's current value to end; angles: the change takes the shortest way round (RotateMode.Fast).
-        internal Tweener(UnityEngine.Object target, float duration, Func<float[]> get, Action<float[]> set, float[] end, bool angles = false)
-            : base(duration)
-        {
-            _target = target;
-            _get = get;
-            _set = set;
-            _end = end;
-            _angles = angles;
-        }
-
-        // A punch: the value swings by punch around where it is, vibrato times, and comes back.
-        internal Tweener(UnityEngine.Object target, float duration, Func<float[]> get, Action<float[]> set, float[] punch, int vibrato, float elasticity)
-            : this(target, duration, get, set, punch)
-        {
-            _vibrato = vibrato;
-            _elasticity = elasticity;
-        }
-
-        internal override bool TargetGone
-        {
-            get { return _target == null; }
-        }
-
-        internal override void Begin()
-        {
-            _start = _get();
-            _change = new float[_start.Length];
-            for (int i = 0; i < _start.Length; i++)
-            {
-                float change = _vibrato > 0 ? _end[i] : _end[i] - _start[i];
-                if (_angles)
-                {
-                    change = ((change % 360f) + 360f) % 360f;
-                    if (change > 180f)
-                    {
-                        change -= 360f;
-                    }
-                }
-                _change[i] = change;
-            }
-        }
-
-        internal override void Apply(int loop, float t)
-        {
-            float part = t;
-            if (_vibrato > 0)
-            {
-                part = (1f - t) * MathF.Sin(t * _vibrato * MathF.PI);
-                if (part < 0)
-                {
-                    part *= _elasticity;
-                }
-            }
-            if (_loopType == LoopType.Incremental)
-            {
-                part += loop;
-            }
-            float[] value = new float[_start.Length];
-            for (int i = 0; i < value.Length; i++)
-            {
-                value[i] = _start[i] + _change[i] * part;
-            }
-            if (t >= 1f && _vibrato == 0 && _loopType != LoopType.Incremental && !_angles)
-            {
-                Array.Copy(_end, value, value.Length);
-            }
-            _set(value);
-        }
-    }
-
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        public static Tweener SetEase(this Tweener t, Ease ease)
         {
             t._ease = ease;
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
+        public static Tweener SetDelay(this Tweener t, float delay)
         {
             t._delay = delay;
             return t;
         }
 
         // loops -1 = forever.
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        public static Tweener SetLoops(this Tweener t, int loops, LoopType loopType)
         {
             t._loops = loops;
             t._loopType = loopType;
@@ -297,13 +253,13 @@ namespace DG.Tweening
         }
 
         // true = runs on unscaled time (goes on while Time.timeScale is 0).
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
+        public static Tweener SetUpdate(this Tweener t, bool isIndependentUpdate)
         {
             t._unscaled = isIndependentUpdate;
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static Tweener OnComplete(this Tweener t, TweenCallback action)
         {
             t._onComplete = action;
             return t;
@@ -313,7 +269,7 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         // complete = true: jumps to the end and fires OnComplete first. A tween never made is ignored, as DOTween does.
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tweener t, bool complete = false)
         {
             if (t != null)
             {
@@ -321,7 +277,7 @@ namespace DG.Tweening
             }
         }
 
-        public static bool IsPlaying(this Tween t)
+        public static bool IsPlaying(this Tweener t)
         {
             return t._active;
         }

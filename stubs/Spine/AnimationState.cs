@@ -5,38 +5,17 @@ namespace Spine
 {
     public class AnimationState
     {
-        private readonly Dictionary<int, TrackEntry> _tracks = new Dictionary<int, TrackEntry>();
+        private readonly Dictionary<int, string> _tracks = new Dictionary<int, string>();
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        public void SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry(trackIndex, animationName, loop);
-            _tracks[trackIndex] = entry;
-            return entry;
+            _tracks[trackIndex] = animationName;
         }
 
         // Clears the track (an empty animation mixed in over mixDuration).
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
+        public void SetEmptyAnimation(int trackIndex, float mixDuration)
         {
-            return SetAnimation(trackIndex, "<empty>", false);
-        }
-    }
-
-    public class TrackEntry
-    {
-        private readonly int _trackIndex;
-        private readonly string _animationName;
-        private readonly bool _loop;
-
-        internal TrackEntry(int trackIndex, string animationName, bool loop)
-        {
-            _trackIndex = trackIndex;
-            _animationName = animationName;
-            _loop = loop;
-        }
-
-        public override string ToString()
-        {
-            return _trackIndex + ": " + _animationName + (_loop ? " (loop)" : "");
+            _tracks.Remove(trackIndex);
         }
     }
 }

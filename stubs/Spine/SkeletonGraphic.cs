@@ -9,18 +9,11 @@ namespace Spine.Unity
     {
         public SkeletonDataAsset skeletonDataAsset;
 
-        private Spine.AnimationState _animationState;
+        private readonly Spine.AnimationState _animationState = new Spine.AnimationState();
 
         public Spine.AnimationState AnimationState
         {
-            get
-            {
-                if (_animationState == null)
-                {
-                    _animationState = new Spine.AnimationState();
-                }
-                return _animationState;
-            }
+            get { return _animationState; }
         }
     }
 

@@ -111,8 +111,7 @@ namespace UnityEngine.UI
         // Content size minus view size along an axis (0 = x, 1 = y).
         private float HiddenLength(int axis)
         {
-            RectTransform view = transform as RectTransform;
-            Vector2 viewSize = view != null ? view.sizeDelta : new Vector2(0f, 0f);
+            Vector2 viewSize = ((RectTransform)transform).sizeDelta;
             Vector2 contentSize = _content.sizeDelta;
             return axis == 0 ? contentSize.x - viewSize.x : contentSize.y - viewSize.y;
         }

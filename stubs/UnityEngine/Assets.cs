@@ -35,15 +35,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        // Awake and OnEnable run when the instance is made, as in Unity.
-        public static ScriptableObject CreateInstance(System.Type type)
-        {
-            ScriptableObject instance = (ScriptableObject)System.Activator.CreateInstance(type, true);
-            instance.name = "";
-            EngineHost.Call(instance, "Awake", null, false);
-            EngineHost.Call(instance, "OnEnable", null, false);
-            return instance;
-        }
     }
 
     public class Texture : Object

@@ -46,12 +46,8 @@ namespace UnityEngine
         }
     }
 
-    public abstract class PropertyAttribute : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : PropertyAttribute
+    public class TooltipAttribute : Attribute
     {
         public TooltipAttribute(string tooltip)
         {

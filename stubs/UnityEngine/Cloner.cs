@@ -19,15 +19,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject sourceObject = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
-            if (sourceObject == null)
-            {
-                // an asset (ScriptableObject, TextAsset...): a copy of its fields
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject sourceObject = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(sourceObject, map);
             clone.name = sourceObject.name + "(Clone)";
@@ -110,7 +102,7 @@ namespace UnityEngine
                 copy = !ReferenceEquals(o, null) && map.TryGetValue(o, out mapped) ? mapped : value;
                 return true;
             }
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsValueType)
+            if (type == typeof(string) || type.IsValueType)
             {
                 copy = value;
                 return true;
@@ -170,8 +162,8 @@ namespace UnityEngine
 
         private static bool Serializable(Type type)
         {
-            return typeof(Object).IsAssignableFrom(type) || type.IsPrimitive || type.IsEnum || type == typeof(string)
-                || type.IsValueType || (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type));
+            return typeof(Object).IsAssignableFrom(type) || type == typeof(string) || type.IsValueType
+                || (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type));
         }
 
         // Public or [SerializeField] instance fields of the class and its bases, not readonly or [NonSerialized].

@@ -49,16 +49,7 @@ namespace UnityEngine
                 object value = child;
                 if (type != typeof(GameObject))
                 {
-                    Component existing = null;
-                    foreach (Component component in child._components)
-                    {
-                        if (type.IsInstanceOfType(component))
-                        {
-                            existing = component;
-                            break;
-                        }
-                    }
-                    value = existing ?? child.AddComponent(type);
+                    value = child.Existing(type) ?? child.AddComponent(type);
                 }
                 field.SetValue(this, value);
             }
@@ -91,19 +82,12 @@ namespace UnityEngine
 
         internal override string GetName()
         {
-            return _gameObject != null ? _gameObject.name : base.GetName();
+            return _gameObject.name;
         }
 
         internal override void SetName(string value)
         {
-            if (_gameObject != null)
-            {
-                _gameObject.name = value;
-            }
-            else
-            {
-                base.SetName(value);
-            }
+            _gameObject.name = value;
         }
 
         public T GetComponent<T>()
@@ -144,7 +128,7 @@ namespace UnityEngine
 
         public bool isActiveAndEnabled
         {
-            get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
+            get { return _enabled && _gameObject.activeInHierarchy; }
         }
     }
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
         public const float FrameSeconds = 1f / 60f;
 
         private static readonly List<GameObject> _roots = new List<GameObject>();
-        private static readonly List<KeyValuePair<Object, float>> _toDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> _toDestroy = new List<Object>();
         private static readonly List<InvokeTimer> _invokes = new List<InvokeTimer>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> _messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
@@ -27,16 +27,10 @@ namespace UnityEngine
         // Set by Application.Quit().
         public static bool QuitRequested { get; internal set; }
 
-        // The roots of the scene, in order.
+        // The roots of the scene, in order (a copy).
         public static IEnumerable<GameObject> Roots
         {
-            get { return RootList(); }
-        }
-
-        internal static GameObject[] RootList()
-        {
-            _roots.RemoveAll(r => r._destroyed);
-            return _roots.ToArray();
+            get { return _roots.ToArray(); }
         }
 
         internal static void AddRoot(GameObject go)
@@ -64,14 +58,14 @@ namespace UnityEngine
             StartNewScripts(scripts);
 
             _fixedPending += Time.deltaTime;
-            while (_fixedPending >= Time.fixedDeltaTime - 1E-6f && Time.fixedDeltaTime > 0f)
+            while (_fixedPending >= Time.fixedDeltaTime - 1E-6f)
             {
                 _fixedPending -= Time.fixedDeltaTime;
                 Time._inFixedStep = true;
                 try
                 {
                     SendToStarted(LiveScripts(), "FixedUpdate");
-                    foreach (Component body in SceneComponents(typeof(Rigidbody2D), true))
+                    foreach (Component body in SceneComponents(typeof(Rigidbody2D)))
                     {
                         ((Rigidbody2D)body).Step(Time.fixedDeltaTime);
                     }
@@ -106,31 +100,14 @@ namespace UnityEngine
         private static List<MonoBehaviour> LiveScripts()
         {
             List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-            foreach (GameObject root in RootList())
+            foreach (Component component in SceneComponents(typeof(MonoBehaviour)))
             {
-                CollectLive(root, scripts);
-            }
-            return scripts;
-        }
-
-        private static void CollectLive(GameObject go, List<MonoBehaviour> scripts)
-        {
-            if (!go._activeSelf || go._destroyed)
-            {
-                return;
-            }
-            foreach (Component component in go._components)
-            {
-                MonoBehaviour script = component as MonoBehaviour;
-                if (script != null && script.enabled && !script._destroyed)
+                if (((MonoBehaviour)component).enabled)
                 {
-                    scripts.Add(script);
+                    scripts.Add((MonoBehaviour)component);
                 }
             }
-            foreach (Transform child in go._transform._children)
-            {
-                CollectLive(child._gameObject, scripts);
-            }
+            return scripts;
         }
 
         private static bool IsLive(MonoBehaviour script)
@@ -151,7 +128,7 @@ namespace UnityEngine
                     {
                         script._started = true;
                         any = true;
-                        Call(script, "Start", null, false);
+                        Call(script, "Start", null);
                     }
                 }
                 if (any)
@@ -168,7 +145,7 @@ namespace UnityEngine
             {
                 if (script._started && IsLive(script))
                 {
-                    Call(script, message, null, false);
+                    Call(script, message, null);
                 }
             }
         }
@@ -197,7 +174,7 @@ namespace UnityEngine
 
         // Calls the message on the script if it has one (public or not, with one argument or none); true if it had.
         // An exception is logged and the frame goes on.
-        internal static bool Call(Object script, string message, object value, bool hasValue)
+        internal static bool Call(MonoBehaviour script, string message, object value)
         {
             MethodInfo method = FindMessage(script.GetType(), message);
             if (method == null)
@@ -209,9 +186,9 @@ namespace UnityEngine
             {
                 object result = method.Invoke(script, args);
                 IEnumerator routine = result as IEnumerator;
-                if (routine != null && message == "Start" && script is MonoBehaviour)
+                if (routine != null && message == "Start")
                 {
-                    StartCoroutine((MonoBehaviour)script, routine);
+                    StartCoroutine(script, routine);
                 }
             }
             catch (TargetInvocationException e)
@@ -238,7 +215,7 @@ namespace UnityEngine
             {
                 return found;
             }
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(Object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -279,7 +256,7 @@ namespace UnityEngine
             if (live && !script._awoken)
             {
                 script._awoken = true;
-                Call(script, "Awake", null, false);
+                Call(script, "Awake", null);
                 live = go.InScene && go.activeInHierarchy;
             }
             if (script._destroyed)
@@ -290,12 +267,12 @@ namespace UnityEngine
             if (on && !script._enableSent)
             {
                 script._enableSent = true;
-                Call(script, "OnEnable", null, false);
+                Call(script, "OnEnable", null);
             }
             else if (!on && script._enableSent)
             {
                 script._enableSent = false;
-                Call(script, "OnDisable", null, false);
+                Call(script, "OnDisable", null);
             }
         }
 
@@ -312,62 +289,36 @@ namespace UnityEngine
             }
         }
 
-        // Components of the type on scene objects (active ones only when asked), in hierarchy order.
-        internal static IEnumerable<Component> SceneComponents(Type type, bool activeOnly)
+        // Components of the type on active scene objects, in hierarchy order.
+        internal static IEnumerable<Component> SceneComponents(Type type)
         {
             List<Component> found = new List<Component>();
-            foreach (GameObject root in RootList())
+            foreach (GameObject root in Roots)
             {
-                CollectComponents(root, type, activeOnly, found);
+                found.AddRange(Array.FindAll(root.GetComponentsInChildren<Component>(), type.IsInstanceOfType));
             }
             return found;
         }
 
-        private static void CollectComponents(GameObject go, Type type, bool activeOnly, List<Component> found)
-        {
-            if (go._destroyed || (activeOnly && !go._activeSelf))
-            {
-                return;
-            }
-            foreach (Component component in go._components)
-            {
-                if (type.IsInstanceOfType(component) && !component._destroyed)
-                {
-                    found.Add(component);
-                }
-            }
-            foreach (Transform child in go._transform._children)
-            {
-                CollectComponents(child._gameObject, type, activeOnly, found);
-            }
-        }
-
         // ---- Destroy ----
 
-        internal static void DestroyLater(Object obj, float delay)
+        internal static void DestroyLater(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj._destroyed)
             {
                 return;
             }
-            _toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            _toDestroy.Add(obj);
         }
 
+        // Destroys asked for by an OnDestroy go in the same pass.
         private static void ApplyDestroys()
         {
-            bool any = true;
-            while (any)
+            while (_toDestroy.Count > 0)
             {
-                any = false;
-                foreach (KeyValuePair<Object, float> entry in _toDestroy.ToArray())
-                {
-                    if (entry.Value <= Time.time)
-                    {
-                        _toDestroy.Remove(entry);
-                        DestroyNow(entry.Key);
-                        any = true;
-                    }
-                }
+                Object obj = _toDestroy[0];
+                _toDestroy.RemoveAt(0);
+                DestroyNow(obj);
             }
         }
 
@@ -402,11 +353,11 @@ namespace UnityEngine
                 if (script != null && script._enableSent)
                 {
                     script._enableSent = false;
-                    Call(script, "OnDisable", null, false);
+                    Call(script, "OnDisable", null);
                 }
                 if (script != null && script._awoken)
                 {
-                    Call(script, "OnDestroy", null, false);
+                    Call(script, "OnDestroy", null);
                 }
                 component._destroyed = true;
                 component._gameObject._components.Remove(component);
@@ -425,7 +376,7 @@ namespace UnityEngine
                 if (script != null && script._enableSent)
                 {
                     script._enableSent = false;
-                    Call(script, "OnDisable", null, false);
+                    Call(script, "OnDisable", null);
                 }
             }
             foreach (Transform child in go._transform._children.ToArray())
@@ -441,7 +392,7 @@ namespace UnityEngine
                 MonoBehaviour script = component as MonoBehaviour;
                 if (script != null && script._awoken && !script._destroyed)
                 {
-                    Call(script, "OnDestroy", null, false);
+                    Call(script, "OnDestroy", null);
                 }
             }
             foreach (Transform child in go._transform._children.ToArray())
@@ -471,7 +422,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            _invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
+            _invokes.RemoveAll(i => i.Owner == owner && i.Method == method);
         }
 
         private static void RunInvokes()
@@ -488,7 +439,7 @@ namespace UnityEngine
                     continue;
                 }
                 _invokes.Remove(timer);
-                if (!Call(timer.Owner, timer.Method, null, false))
+                if (!Call(timer.Owner, timer.Method, null))
                 {
                     Debug.LogError("Trying to Invoke method: " + timer.Owner.GetType().Name + "." + timer.Method + " couldn't be called.");
                 }
@@ -503,7 +454,6 @@ namespace UnityEngine
             if (!owner._gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                coroutine._done = true;
                 return coroutine;
             }
             _coroutines.Add(coroutine);
@@ -515,19 +465,10 @@ namespace UnityEngine
         {
             foreach (Coroutine coroutine in _coroutines.ToArray())
             {
-                if (coroutine._done)
-                {
-                    continue;
-                }
                 // A coroutine stops with its script's object (destroyed or deactivated).
                 if (coroutine._owner._destroyed || !coroutine._owner._gameObject.activeInHierarchy)
                 {
-                    coroutine._done = true;
                     _coroutines.Remove(coroutine);
-                    continue;
-                }
-                if (coroutine._waitFor != null && !coroutine._waitFor._done)
-                {
                     continue;
                 }
                 // one step a frame: a coroutine started in this frame's Update goes on in the next one
@@ -539,53 +480,31 @@ namespace UnityEngine
             }
         }
 
-        // Runs the routine to its next yield and reads what it waits for.
+        // Runs the routine to its next yield and reads what it waits for (WaitForSeconds, or else a frame).
         private static void Step(Coroutine coroutine)
         {
-            coroutine._waitFor = null;
             coroutine._resumeAt = -1f;
             coroutine._steppedFrame = Time.frameCount;
-            while (coroutine._stack.Count > 0)
+            bool more;
+            try
             {
-                IEnumerator top = coroutine._stack[coroutine._stack.Count - 1];
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    more = false;
-                    coroutine._stack.Clear();
-                    break;
-                }
-                if (!more)
-                {
-                    coroutine._stack.RemoveAt(coroutine._stack.Count - 1);
-                    continue;
-                }
-                object yielded = top.Current;
-                WaitForSeconds wait = yielded as WaitForSeconds;
-                Coroutine other = yielded as Coroutine;
-                IEnumerator nested = yielded as IEnumerator;
-                if (wait != null)
-                {
-                    coroutine._resumeAt = Time.time + wait._seconds;
-                }
-                else if (other != null)
-                {
-                    coroutine._waitFor = other;
-                }
-                else if (nested != null)
-                {
-                    coroutine._stack.Add(nested);
-                    continue;
-                }
+                more = coroutine._routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                more = false;
+            }
+            if (!more)
+            {
+                _coroutines.Remove(coroutine);
                 return;
             }
-            coroutine._done = true;
-            _coroutines.Remove(coroutine);
+            WaitForSeconds wait = coroutine._routine.Current as WaitForSeconds;
+            if (wait != null)
+            {
+                coroutine._resumeAt = Time.time + wait._seconds;
+            }
         }
 
         // ---- what the host delivers ----
@@ -628,7 +547,7 @@ namespace UnityEngine
             {
                 if (IsLive(script))
                 {
-                    Call(script, message, value, true);
+                    Call(script, message, value);
                 }
             }
         }
@@ -645,27 +564,15 @@ namespace UnityEngine
         // a enters b's trigger: OnTriggerEnter2D to the scripts of both, each with the other's Collider2D.
         public static void Enter(GameObject a, GameObject b)
         {
-            Trigger(a, b, "OnTriggerEnter2D");
-        }
-
-        private static void Trigger(GameObject a, GameObject b, string message)
-        {
             Collider2D colliderA = ColliderOf(a);
             Collider2D colliderB = ColliderOf(b);
-            SendContact(a, message, colliderB);
-            SendContact(b, message, colliderA);
+            SendContact(a, "OnTriggerEnter2D", colliderB);
+            SendContact(b, "OnTriggerEnter2D", colliderA);
         }
 
         private static Collider2D ColliderOf(GameObject go)
         {
-            foreach (Component component in go._components)
-            {
-                if (component is Collider2D && !component._destroyed)
-                {
-                    return (Collider2D)component;
-                }
-            }
-            return (Collider2D)go.AddComponent(typeof(Collider2D));
+            return (Collider2D)(go.Existing(typeof(Collider2D)) ?? go.AddComponent(typeof(Collider2D)));
         }
 
         // Contacts reach disabled scripts too (as Unity), but not inactive or destroyed objects.
@@ -680,7 +587,7 @@ namespace UnityEngine
                 MonoBehaviour script = component as MonoBehaviour;
                 if (script != null && !script._destroyed)
                 {
-                    Call(script, message, value, true);
+                    Call(script, message, value);
                 }
             }
         }
@@ -692,7 +599,7 @@ namespace UnityEngine
         public static GameObject FindByPath(string pathSuffix)
         {
             GameObject found = null;
-            foreach (GameObject root in RootList())
+            foreach (GameObject root in Roots)
             {
                 MatchPath(root, root.name, pathSuffix, ref found);
             }

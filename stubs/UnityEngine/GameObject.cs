@@ -110,12 +110,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { require.m_Type0 })
+                if (GetComponent(require.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             Component component = EngineHost.NewComponent(componentType, this);
@@ -136,6 +133,17 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
+            Component found = Existing(type);
+            if (found == null && _placeholder && !_destroyed && CanAdd(type))
+            {
+                return Add(type, true);
+            }
+            return found;
+        }
+
+        // The component of that type that the object holds (nothing is made, even on a placeholder).
+        internal Component Existing(Type type)
+        {
             foreach (Component component in _components)
             {
                 if (type.IsInstanceOfType(component) && !component._destroyed)
@@ -143,48 +151,34 @@ namespace UnityEngine
                     return component;
                 }
             }
-            if (_placeholder && !_destroyed && CanAdd(type))
-            {
-                return Add(type, true);
-            }
             return null;
         }
 
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
-            Collect(this, found, false, true);
+            Collect(this, found, true);
             return found.ToArray();
         }
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
+        // Depth first, this object first; active objects only.
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        // Depth first, this object first; inactive objects only when asked.
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> found = new List<T>();
-            if (includeInactive || activeInHierarchy)
+            if (activeInHierarchy)
             {
-                Collect(this, found, includeInactive, false);
+                Collect(this, found, false);
             }
             return found.ToArray();
         }
 
-        private static void Collect<T>(GameObject go, List<T> found, bool includeInactive, bool selfOnly)
+        private static void Collect<T>(GameObject go, List<T> found, bool selfOnly)
         {
             foreach (Component component in go._components.ToArray())
             {
@@ -199,9 +193,9 @@ namespace UnityEngine
             }
             foreach (Transform child in go._transform._children.ToArray())
             {
-                if (includeInactive || child._gameObject._activeSelf)
+                if (child._gameObject._activeSelf)
                 {
-                    Collect(child._gameObject, found, includeInactive, false);
+                    Collect(child._gameObject, found, false);
                 }
             }
         }
@@ -215,11 +209,6 @@ namespace UnityEngine
         // Calls the method on every script of the object (disabled ones too, as Unity); inactive objects get nothing.
         public void SendMessage(string methodName, object value)
         {
-            Send(methodName, value, true);
-        }
-
-        private void Send(string methodName, object value, bool hasValue)
-        {
             if (_destroyed || !activeInHierarchy)
             {
                 return;
@@ -228,7 +217,7 @@ namespace UnityEngine
             foreach (Component component in _components.ToArray())
             {
                 MonoBehaviour script = component as MonoBehaviour;
-                if (script != null && !script._destroyed && EngineHost.Call(script, methodName, value, hasValue))
+                if (script != null && !script._destroyed && EngineHost.Call(script, methodName, value))
                 {
                     received = true;
                 }
@@ -246,7 +235,7 @@ namespace UnityEngine
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
             string rest = slash < 0 ? "" : path.Substring(slash + 1);
-            foreach (GameObject root in EngineHost.RootList())
+            foreach (GameObject root in EngineHost.Roots)
             {
                 if (root.name == first && root._activeSelf)
                 {
@@ -255,7 +244,7 @@ namespace UnityEngine
             }
             if (!name.StartsWith("/", StringComparison.Ordinal))
             {
-                foreach (GameObject root in EngineHost.RootList())
+                foreach (GameObject root in EngineHost.Roots)
                 {
                     GameObject named = FindNamed(root, first);
                     if (named != null)

@@ -30,7 +30,6 @@ namespace UnityEngine
         {
             _down = _fingerDown;
             _releasedThisFrame = !_fingerDown && _wasDown;
-            _keysDown.Clear();
             _keysDown.UnionWith(_keysPending);
             _keysPending.Clear();
         }

@@ -40,16 +40,14 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly System.Collections.Generic.List<IEnumerator> _stack = new System.Collections.Generic.List<IEnumerator>();
-        internal bool _done;
+        internal readonly IEnumerator _routine;
         internal float _resumeAt = -1f;
         internal int _steppedFrame = -1;
-        internal Coroutine _waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _stack.Add(routine);
+            _routine = routine;
         }
     }
 }

@@ -74,13 +74,13 @@ namespace UnityEngine
         // Applied at the end of the frame.
         public static void Destroy(Object obj)
         {
-            EngineHost.DestroyLater(obj, 0f);
+            EngineHost.DestroyLater(obj);
         }
 
         [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj)
         {
-            EngineHost.DestroyLater(obj, 0f);
+            Destroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -96,17 +96,18 @@ namespace UnityEngine
         // The first component of `type` on an active object of the scene.
         public static Object FindObjectOfType(Type type)
         {
-            foreach (Component component in EngineHost.SceneComponents(type, true))
+            foreach (Component component in EngineHost.SceneComponents(type))
             {
                 return component;
             }
             return null;
         }
 
-        // An array of the element type itself (FindObjectsOfType(typeof(X)) as X[] works, as in Unity).
+        // Those on active objects, in an array of the element type itself (FindObjectsOfType(typeof(X)) as X[] works,
+        // as in Unity).
         public static Object[] FindObjectsOfType(Type type)
         {
-            List<Component> found = new List<Component>(EngineHost.SceneComponents(type, false));
+            List<Component> found = new List<Component>(EngineHost.SceneComponents(type));
             Array array = Array.CreateInstance(type, found.Count);
             for (int i = 0; i < found.Count; i++)
             {

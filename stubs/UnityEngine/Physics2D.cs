@@ -77,22 +77,10 @@ namespace UnityEngine
             get { return _other; }
         }
 
+        // Not through GetComponent: on a placeholder that would add one.
         public Rigidbody2D rigidbody
         {
-            get { return Existing<Rigidbody2D>(_other); }
-        }
-
-        // Not through GetComponent: on a placeholder that would add one.
-        private static T Existing<T>(GameObject go) where T : Component
-        {
-            foreach (Component component in go._components)
-            {
-                if (component is T && !component._destroyed)
-                {
-                    return (T)component;
-                }
-            }
-            return null;
+            get { return (Rigidbody2D)_other.Existing(typeof(Rigidbody2D)); }
         }
     }
 }

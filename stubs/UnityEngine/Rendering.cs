@@ -12,7 +12,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Component component in EngineHost.SceneComponents(typeof(Camera), true))
+                foreach (Component component in EngineHost.SceneComponents(typeof(Camera)))
                 {
                     if (((Camera)component).enabled)
                     {
@@ -118,16 +118,12 @@ namespace UnityEngine
     {
     }
 
-    // Holds the state played; no animation runs.
+    // No animation runs.
     public sealed class Animator : Behaviour
     {
-        private string _state;
-
         public void Play(string stateName)
         {
-            _state = stateName;
         }
-
     }
 
     public sealed class CanvasGroup : Behaviour

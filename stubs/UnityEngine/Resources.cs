@@ -58,49 +58,31 @@ namespace UnityEngine
         {
             string file = Path.Combine(BaseFolder, path);
             string assetName = Path.GetFileName(path);
-            bool wantsObject = type == typeof(Object);
-            if ((wantsObject || typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
+            if (type == typeof(GameObject) && File.Exists(file + ".prefab"))
             {
-                GameObject prefab = PrefabFile.Read(file + ".prefab", assetName);
-                return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
+                return PrefabFile.Read(file + ".prefab", assetName);
             }
-            if (wantsObject || type == typeof(TextAsset))
+            if (type == typeof(TextAsset) && File.Exists(file + ".txt"))
             {
-                foreach (string extension in new[] { ".txt", ".bytes", ".json" })
-                {
-                    if (File.Exists(file + extension))
-                    {
-                        TextAsset text = new TextAsset(File.ReadAllBytes(file + extension));
-                        text.name = assetName;
-                        return text;
-                    }
-                }
+                TextAsset text = new TextAsset(File.ReadAllBytes(file + ".txt"));
+                text.name = assetName;
+                return text;
             }
             // Missing: a blank placeholder.
-            if (wantsObject || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject))
             {
                 GameObject placeholder = new GameObject(assetName, false);
                 placeholder._placeholder = true;
-                return type == typeof(GameObject) || wantsObject ? (Object)placeholder : placeholder.GetComponent(type);
+                return placeholder;
             }
-            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
-            {
-                return null;
-            }
-            Object blank = typeof(ScriptableObject).IsAssignableFrom(type)
-                ? ScriptableObject.CreateInstance(type)
-                : (Object)Activator.CreateInstance(type, true);
+            Object blank = (Object)Activator.CreateInstance(type, true);
             blank.name = assetName;
             return blank;
         }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-    }
-
     // Loaded at once: done when made.
-    public class ResourceRequest : AsyncOperation
+    public class ResourceRequest : YieldInstruction
     {
         private readonly Object _asset;
 

@@ -3,12 +3,11 @@
 // parent chain simply: position = parent.position + parent.rotation * (parent.lossyScale * localPosition).
 // Every object carries a RectTransform (UI and scene objects alike); anchoredPosition is the local x, y.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal readonly List<Transform> _children = new List<Transform>();
@@ -215,21 +214,21 @@ namespace UnityEngine
                     {
                         return null;
                     }
-                    GameObject made = new GameObject(part, false);
-                    made._placeholder = true;
-                    made.layer = current._gameObject.layer;
-                    made._transform._parent = current;
-                    current._children.Add(made._transform);
-                    next = made._transform;
+                    next = current.MakeChild(part);
+                    next._gameObject._placeholder = true;
                 }
                 current = next;
             }
             return current;
         }
 
-        public IEnumerator GetEnumerator()
+        // A new last child, with no scripts (in the scene when this transform is).
+        internal Transform MakeChild(string childName)
         {
-            return _children.ToArray().GetEnumerator();
+            GameObject made = new GameObject(childName, false);
+            made._transform._parent = this;
+            _children.Add(made._transform);
+            return made._transform;
         }
     }
 

@@ -124,7 +124,7 @@ public class FrameworkTests
     {
         public uint ID;
         private string Hidden;
-        public ELoginRewardType Kind;
+        public byte Kind;
         public float Speed;
         [NonSerialized]
         public string Seen;
@@ -148,14 +148,14 @@ public class FrameworkTests
     public void TablesFillFieldsByNameInKeyOrder()
     {
         Table table = new Table();
-        table.Parse("ID\tKind\tHidden\tSpeed\r\n1002\t2\tb\t1.5\r\n1001\tBallSkin\t\t\r\n");
+        table.Parse("ID\tKind\tHidden\tSpeed\r\n1002\t2\tb\t1.5\r\n1001\t3\t\t\r\n");
 
         List<Row> list = table.GetDataList();
         Assert.Equal(new uint[] { 1001, 1002 }, list.ConvertAll(r => r.ID));
         Assert.Equal("b!", list[1].Seen);
         Assert.Equal("!", list[0].Seen);
-        Assert.Equal(ELoginRewardType.TableSkin, list[1].Kind);
-        Assert.Equal(ELoginRewardType.BallSkin, list[0].Kind);
+        Assert.Equal(2, list[1].Kind);
+        Assert.Equal(3, list[0].Kind);
         Assert.Equal(1.5f, list[1].Speed);
 
         list.RemoveAt(0);

@@ -177,16 +177,9 @@ public class AchieveManager : Singleton<AchieveManager>
         MessageCenter.Instance.SendNotification(21u);
     }
 
+    // Judge completes an achievement as soon as it reaches Param: only the lists and the menu's badge are left to refresh.
     public void RefreshAchievementState()
     {
-        foreach (AchievementInfo info in AchieveList)
-        {
-            if (info.IsCompleted == EAchievementCompletedState.Uncompleted && info.Progress >= info.Data.Param)
-            {
-                info.IsCompleted = EAchievementCompletedState.Completed;
-                Save(info);
-            }
-        }
         UpdateLists();
         MessageCenter.Instance.SendNotification(21u);
     }

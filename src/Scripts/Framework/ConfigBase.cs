@@ -91,10 +91,6 @@ namespace Assets.Config
             {
                 return;
             }
-            else if (type.IsEnum)
-            {
-                field.SetValue(row, Enum.Parse(type, cell));
-            }
             else
             {
                 field.SetValue(row, Convert.ChangeType(cell, type, CultureInfo.InvariantCulture));

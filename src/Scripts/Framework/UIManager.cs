@@ -52,12 +52,8 @@ public class UIManager : Singleton<UIManager>
     public void ShowGameUI(string name, params object[] paras)
     {
         Page page;
-        if (!_pages.TryGetValue(name, out page) || page.Root == null)
+        if (!_pages.TryGetValue(name, out page))
         {
-            if (page != null)
-            {
-                MessageCenter.Instance.RemoveObserver(page.UI);
-            }
             page = CreatePage(name);
             _pages[name] = page;
         }
@@ -66,14 +62,14 @@ public class UIManager : Singleton<UIManager>
         page.Root.SetActive(true);
         page.Root.transform.SetAsLastSibling();
         MessageCenter.Instance.RegisterObserver(page.UI);
-        page.UI.ShowUI(paras ?? new object[0]);
+        page.UI.ShowUI(paras);
     }
 
     // Closing a page that is not open does nothing (the callback is not called).
     public void CloseGameUI(string name, Action callback = null)
     {
         Page page;
-        if (!_pages.TryGetValue(name, out page) || page.State != EPageState.Open || page.Root == null)
+        if (!_pages.TryGetValue(name, out page) || page.State != EPageState.Open)
         {
             return;
         }
@@ -99,7 +95,7 @@ public class UIManager : Singleton<UIManager>
     internal bool IsOpen(string name)
     {
         Page page;
-        return _pages.TryGetValue(name, out page) && page.State == EPageState.Open && page.Root != null;
+        return _pages.TryGetValue(name, out page) && page.State == EPageState.Open;
     }
 
     private Page CreatePage(string name)
