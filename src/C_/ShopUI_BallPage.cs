@@ -149,7 +149,7 @@ public class ShopUI_BallPage
         {
             if(ChooseSkin.ID != CurUnlockID)
             {
-                if (_equipedItem._data.ID == _skinMgr.BallSkinData.ID)
+                if (_equipedItem != null && _equipedItem._data.ID == _skinMgr.BallSkinData.ID)
                 {
                     _equipedItem.SetEquiped(false);
                 }

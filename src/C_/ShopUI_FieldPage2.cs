@@ -188,7 +188,7 @@ public class ShopUI_FieldPage2
         {
             if(ChooseSkin.ID != CurUnlockID)
             {
-                if (_equipedItem._data.ID == _skinMgr.TableSkinData.ID)
+                if (_equipedItem != null && _equipedItem._data.ID == _skinMgr.TableSkinData.ID)
                 {
                     _equipedItem.SetEquiped(false);
                 }

@@ -297,6 +297,26 @@ public class MenuTests
         Assert.False(LoginRewardUI.NeedShowLoginRewardBtn());
         Assert.Equal("第8天", TodaysReward(1007, yesterday));
         Assert.Equal("第14天", TodaysReward(1013, yesterday));
+
+        // all fourteen claimed: nothing more to claim
+        Assert.Equal("第14天", TodaysReward(1014, yesterday));
+        Assert.True(EngineHost.FindByPath("UIRoot/Middle/LoginRewardUI/Center/TextTip").GetComponent<Text>().enabled);
+    }
+
+    [Fact]
+    public void ManyHintsAtOnceEachKeepTheirOwnItem()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            HintManager.Instance.ShowHint("hint " + i);
+        }
+        EngineHost.Run(3f);
+        HintManager.Instance.ShowHint("a");
+        HintManager.Instance.ShowHint("b");
+        EngineHost.Frame();
+
+        HintItem[] shown = EngineHost.FindByPath("UIRoot/Top/HintUI").GetComponentsInChildren<HintItem>();
+        Assert.Equal(new[] { "a", "b" }, Array.ConvertAll(shown, h => h.Txt_info.text));
     }
 
     [Fact]

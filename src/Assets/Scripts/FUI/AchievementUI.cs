@@ -68,16 +68,14 @@ public class AchievementUI : AchievementUIBase
         Rtrans_ScrollView.sizeDelta = new Vector2(Rtrans_ScrollView.sizeDelta.x, 699);
         Gobj_adsize.SetActive(false);
 
-        Scheduler.Instance.AddTimer(0.5f, false, () =>
-        {
-            ShowNative();
-        });
+        Scheduler.Instance.AddTimer(0.5f, false, ShowNative);
     }
 
     protected override void OnClose()
     {
         base.OnClose();
 
+        Scheduler.Instance.RemoveTimer(ShowNative);
         CloseNative();
     }
 

@@ -15,6 +15,8 @@ public class HintItem : MonoBehaviour {
 
     private Action<HintItem> hideCallBack;
 
+    private Tweener _tweener;
+
     public void BindCom( )
     {
         Transform tf = transform;
@@ -44,7 +46,7 @@ public class HintItem : MonoBehaviour {
 
     public void StartAnimation()
     {
-        transform.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() => {
+        _tweener = transform.DOScale(Vector3.one, 0.6f).SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() => {
             EndAnimation(hideCallBack);
         });
     }
@@ -53,7 +55,9 @@ public class HintItem : MonoBehaviour {
     {
         isUsed = false;
 
-        transform.DOScale(Vector3.zero, 0.6f).SetEase(Ease.InBack).OnComplete(()=> {
+        // 被挤掉时停掉正在播的动画，只回收一次
+        _tweener.Kill();
+        _tweener = transform.DOScale(Vector3.zero, 0.6f).SetEase(Ease.InBack).OnComplete(()=> {
             gameObject.SetActive(false);
 
             if (callbcak != null)

@@ -55,7 +55,7 @@ public class NextDayGiftUI : NextDayGiftUIBase
         }
         //得到领取时间
         var sTime = PlayerData.Instance.GetNextDayGiftTime();
-        if (sTime.DayOfYear!=DateTime.Now.DayOfYear)
+        if (sTime.Date!=DateTime.Now.Date)
         {
             needSeconds = 0;
         }

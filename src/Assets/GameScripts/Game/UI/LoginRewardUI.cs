@@ -248,8 +248,8 @@ public class LoginRewardUI : LoginRewardUIBase
         // 获取已经领取到的礼物ID
         uint gotID = GetLastGotRewardID();
 
-        // 现在的时间是否领取过了
-        bool isGotToday = IsGotToday();
+        // 现在的时间是否领取过了（1014为第二周最后一天，领完后不再可领）
+        bool isGotToday = IsGotToday() || gotID >= 1014;
 
         // 初始化礼物item
         List<LoginRewardData> lrdList = Singleton<ConfigManager>.Instance.LoginRewardData.GetDataList();

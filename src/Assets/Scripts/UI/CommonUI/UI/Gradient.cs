@@ -56,7 +56,7 @@ public class Gradient : BaseMeshEffect {
         for (int i = start; i < end; i++)
         {
             UIVertex vertex = vertexList[i];
-            vertex.color = Color32.Lerp(bottomColor, topColor, (vertex.position.y - min) / area);
+            vertex.color = Color32.Lerp(bottomColor, topColor, area > 0 ? (vertex.position.y - min) / area : 0);
             vertexList[i] = vertex;
         }
     }

@@ -97,7 +97,7 @@ public class UIDynamic : MonoBehaviour
         //预制体位置一直为可视区域之外
         if (goItemPrefab != null && goItemPrefab.transform.IsChildOf(this.transform))
         {
-            goItemPrefab.transform.position = GetLocalPositionByIndex(-1);
+            goItemPrefab.transform.localPosition = GetLocalPositionByIndex(-1);
         }
     }
 
@@ -172,13 +172,13 @@ public class UIDynamic : MonoBehaviour
         index /= maxPerLine;
         if (arrangement == Arrangement.Horizontal)
         {
-            targetValue = (scrollRectTrans.sizeDelta.x/2)-((index+0.5f)*cellWidth);
+            targetValue = (scrollRectTrans.sizeDelta.x/2)-(index*(cellWidth+widthSpace)+0.5f*cellWidth);
             targetValue = Mathf.Clamp01(targetValue/MaxAnchorPos);
             scrollRect.horizontalNormalizedPosition = targetValue;
         }
         else
         {
-            targetValue = (index + 0.5f) * cellHeight - scrollRectTrans.sizeDelta.y/2;
+            targetValue = index * (cellHeight + hegithSpace) + 0.5f * cellHeight - scrollRectTrans.sizeDelta.y/2;
             targetValue = Mathf.Clamp01(targetValue/MaxAnchorPos);
             scrollRect.verticalNormalizedPosition =1-targetValue;
         }
@@ -273,13 +273,13 @@ public class UIDynamic : MonoBehaviour
 
     private void CollectOne(UIDynamicItem item)
     {
-        item.DataIndex = -1;
         item.name = "collectItem";
         listItem.Remove(item);
         unUseItem.Enqueue(item);
         item.transform.localPosition = CollectPosition;
         item.gameObject.SetActive(false);
         CallCollectItem(item);
+        item.DataIndex = -1;
     }
 
     private Vector3 CollectPosition => new Vector3(-cellWidth - widthSpace, cellHeight + hegithSpace);
@@ -463,6 +463,7 @@ public class UIDynamic : MonoBehaviour
     private UIDynamicAnim _dynamicAnim;
     private void OnDestroy()
     {
+        scrollRect.onValueChanged.RemoveListener(OnValueChanged);
         scrollRect = null;
         content = null;
         goItemPrefab = null;

@@ -64,7 +64,7 @@ public class UIExtensions_PageView : MonoBehaviour, IBeginDragHandler, IEndDragH
 
         for (int i = 0; i < childCount; i++)
         {
-            _boundaryData.Add(rect.rect.width * i / totalWidth);
+            _boundaryData.Add(totalWidth > 0 ? rect.rect.width * i / totalWidth : 0);
         }
     }
 

@@ -12,10 +12,11 @@ namespace UnityEngine.UI
         /// 文字熄灭时必须终止修改描边颜色（因为fuck熄灭后的文字描边无法变灰）
         /// </summary>
         public Outline outLine;
+        private Color _colorNormal;
         public Color colorNormal
         {
-            get { return color; }
-            set { color = value; }
+            get { return _colorNormal; }
+            set { _colorNormal = color = value; }
         }
 
         public TextColor outlineColor;
@@ -28,6 +29,7 @@ namespace UnityEngine.UI
         protected override void Awake()
         {
             base.Awake();
+            _colorNormal = color;
             outLine = GetComponent<Outline>();
             _hasOutline = outLine != null;
             if (_hasOutline)
