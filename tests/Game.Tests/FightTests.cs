@@ -130,6 +130,24 @@ public class FightTests
         Assert.Equal(0, FightCommon.GetStarByScore(2, 3));
         Assert.Equal(60, FightCommon.GetLevelPassGoldNum(1001, 3));
         Assert.Equal(4, FightCommon.GetLevelNum(1004));
+
+        LevelDataConfig levels = new LevelDataConfig();
+        levels.Load("LevelData");
+        Assert.Equal(1004u, levels.MaxStageID);
+    }
+
+    [Fact]
+    public void TheGatesOfAStageFadeIn()
+    {
+        ConfigManager.Instance.Initialize();
+        GameObject prefab = Resources.Load<GameObject>("Prefabs/Fight/Props/TransGateGroup");
+        TransGateGroup gates = CommonFunction.InstantiateObject<TransGateGroup>(prefab, new GameObject("Props").transform);
+        gates.SetData(new PropContainer(gates.transform.parent), true, 0, ConfigManager.Instance.LevelPropData.GetData(7));
+        EngineHost.Run(0.5f);
+
+        SpriteRenderer[] sprites = gates.GetComponentsInChildren<SpriteRenderer>();
+        Assert.Equal(2, sprites.Length);
+        Assert.All(sprites, s => Assert.Equal(1f, s.color.a));
     }
 
     [Fact]

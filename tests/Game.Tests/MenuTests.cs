@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Achievement;
 using Fight;
@@ -320,6 +321,45 @@ public class MenuTests
     }
 
     [Fact]
+    public void SoundEffectsFollowTheirOwnSwitch()
+    {
+        SoundManager sound = SoundManager.Instance;
+        sound.Initialize();
+        EngineHost.Run(0.2f); // past the repeat interval of a sound played before
+        sound.SetMusicMute(false);
+        sound.SetSoundMute(true);
+        int playing = sound.GetComponentsInChildren<AudioSource>().Length;
+        sound.PlayerSound("goal");
+        Assert.Equal(playing, sound.GetComponentsInChildren<AudioSource>().Length);
+
+        sound.SetMusicMute(true);
+        sound.SetSoundMute(false);
+        playing = sound.GetComponentsInChildren<AudioSource>().Length;
+        sound.PlayerSound("coin");
+        Assert.Equal(playing + 1, sound.GetComponentsInChildren<AudioSource>().Length);
+    }
+
+    [Fact]
+    public void PackEventsCarryThePlayersStateAndTime()
+    {
+        ShopTests.Boot();
+        SkinManager.Instance.Initialize();
+        string[] sdk = ShopTests.SdkCalls(() =>
+        {
+            CommonFunction.SendReceivePack(PackageTypeEnum.Sign, OpenPackageUIEnum.Home, false, true);
+            CommonFunction.SendReceiveSuccess(PackageTypeEnum.Sign, OpenPackageUIEnum.Home, false, true);
+            CommonFunction.SendClosePack(PackageTypeEnum.Sign, OpenPackageUIEnum.Home, false, true);
+        }).Split('\n');
+
+        foreach (string name in new[] { "receivePack", "receiveSuccess", "closePack" })
+        {
+            string sent = Array.Find(sdk, l => l.StartsWith("[sdk] CustomEventObject " + name + ","));
+            Assert.Contains(";currentCoins," + PlayerData.Instance.Gold + ";currentPropBall,", sent);
+            Assert.Contains(", currentStartSecond,", sent);
+        }
+    }
+
+    [Fact]
     public void ShareGiftOnceADay()
     {
         PlayerPrefs.SetString("key_shareTime", DateTime.Now.AddDays(-1).ToString());
@@ -331,5 +371,28 @@ public class MenuTests
 
         PlayerPrefs.SetString("key_shareTime", DateTime.Now.AddDays(-1).ToString());
         Assert.True(new PlayerData().GetShareGift());
+    }
+
+    [Fact]
+    public void SavedDaysReadTheSameInAnotherLanguage()
+    {
+        CultureInfo language = CultureInfo.CurrentCulture;
+        try
+        {
+            PlayerPrefs.DeleteKey("key_NextDayGift_Time");
+            PlayerPrefs.SetString("key_shareTime", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            PlayerData.Instance.SetNextDayGiftTime();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.True(new PlayerData().GetShareGift());
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Assert.Equal(DateTime.Today, PlayerData.Instance.GetNextDayGiftTime().Date);
+            Assert.False(new PlayerData().CanGetShareGift());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = language;
+        }
     }
 }

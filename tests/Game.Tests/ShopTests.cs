@@ -72,7 +72,7 @@ public class ShopTests
     }
 
     // In-process: what reaches the SDK stand-in (its log) while `act` runs.
-    private static string SdkCalls(Action act)
+    internal static string SdkCalls(Action act)
     {
         TextWriter error = Console.Error;
         StringWriter log = new StringWriter();
@@ -88,7 +88,7 @@ public class ShopTests
         return log.ToString();
     }
 
-    private static void Boot()
+    internal static void Boot()
     {
         ConfigManager.Instance.Initialize();
         PlayerData.Instance.Initialize();

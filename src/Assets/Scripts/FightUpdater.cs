@@ -98,13 +98,12 @@ public class FightUpdater {
             return;
         }
 
-        for (int i = 0; i < _timeSchedulers.Count; i++)
+        for (int i = _timeSchedulers.Count - 1; i >= 0; i--)
         {
             TimeScheduler temp = _timeSchedulers[i];
             if (temp.Callback == callback)
             {
                 _timeSchedulers.RemoveAt(i);
-                break;
             }
         }
     }

@@ -34,8 +34,8 @@ public class CommonFunction
 
     public static float DateToTimeSecond(System.DateTime startTime)
     {
-        startTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        return (float)(System.DateTime.Now - startTime).TotalSeconds;
+        System.DateTime epoch = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+        return (float)(startTime - epoch).TotalSeconds;
     }
 
     static string sdk_versions { get { return InlandSdkTools.instance.GetSDKVersion(); } }
@@ -116,14 +116,14 @@ public class CommonFunction
         sendStr1 += SendeObjectContent("singleModeDifficult", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Difficult)) + ";";
         sendStr1 += SendeObjectContent("singleModeCrazy", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Crazy)) + ";";
         sendStr1 += SendeObjectContent("doubleMode", MonoSingleton<AndroidCNDataRecord>.Instance.Get2PModeCompletedCount()) + ";";
-        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold);
-        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount());
+        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold) + ";";
+        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount()) + ";";
         sendStr1 += SendeObjectContent("currentPropScene", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerTableSkinCount());
 
         var sendStr2 = string.Empty;
         sendStr2 += SendeObjectContent("currentStartSecond", (long)Time.timeSinceLevelLoad);
 
-        InlandSdkTools.instance.CustomEventObject("receivePack", sendStr, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+        InlandSdkTools.instance.CustomEventObject("receivePack", sendStr, sendStr1, sendStr2, string.Empty, string.Empty, string.Empty);
     }
     /// <summary>
     /// 领取礼包成功
@@ -154,14 +154,14 @@ public class CommonFunction
         sendStr1 += SendeObjectContent("singleModeDifficult", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Difficult)) + ";";
         sendStr1 += SendeObjectContent("singleModeCrazy", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Crazy)) + ";";
         sendStr1 += SendeObjectContent("doubleMode", MonoSingleton<AndroidCNDataRecord>.Instance.Get2PModeCompletedCount()) + ";";
-        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold);
-        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount());
+        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold) + ";";
+        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount()) + ";";
         sendStr1 += SendeObjectContent("currentPropScene", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerTableSkinCount());
 
         var sendStr2 = string.Empty;
         sendStr2 += SendeObjectContent("currentStartSecond", (long)Time.timeSinceLevelLoad);
 
-        InlandSdkTools.instance.CustomEventObject("receiveSuccess", sendStr, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+        InlandSdkTools.instance.CustomEventObject("receiveSuccess", sendStr, sendStr1, sendStr2, string.Empty, string.Empty, string.Empty);
     }
     /// <summary>
     /// 关闭礼包
@@ -191,13 +191,13 @@ public class CommonFunction
         sendStr1 += SendeObjectContent("singleModeDifficult", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Difficult)) + ";";
         sendStr1 += SendeObjectContent("singleModeCrazy", MonoSingleton<AndroidCNDataRecord>.Instance.Get1PModeCompletedCount(EGameDifficulty.Crazy)) + ";";
         sendStr1 += SendeObjectContent("doubleMode", MonoSingleton<AndroidCNDataRecord>.Instance.Get2PModeCompletedCount()) + ";";
-        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold);
-        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount());
+        sendStr1 += SendeObjectContent("currentCoins", Singleton<PlayerData>.Instance.Gold) + ";";
+        sendStr1 += SendeObjectContent("currentPropBall", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerBallSkinCount()) + ";";
         sendStr1 += SendeObjectContent("currentPropScene", MonoSingleton<AndroidCNDataRecord>.Instance.GetPlayerTableSkinCount());
 
         var sendStr2 = string.Empty;
         sendStr2 += SendeObjectContent("currentStartSecond", (long)Time.timeSinceLevelLoad);
 
-        InlandSdkTools.instance.CustomEventObject("closePack", sendStr, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+        InlandSdkTools.instance.CustomEventObject("closePack", sendStr, sendStr1, sendStr2, string.Empty, string.Empty, string.Empty);
     }
 }

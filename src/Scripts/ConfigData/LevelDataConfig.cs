@@ -70,7 +70,7 @@ public class LevelDataConfig : ConfigBase<LevelData>
     {
         get
         {
-            return StageList[StageList.Count - 1].ID;
+            return GetStageList()[StageList.Count - 1].ID;
         }
     }
 }

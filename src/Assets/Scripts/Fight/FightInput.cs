@@ -19,8 +19,12 @@ public class FightInput : MonoBehaviour
         _fightCam = transform.Find("FightCamera").GetComponent<Camera>();
         _player1 = Singleton<FightManager>.Instance.GetPlayerData(EPlayerIndex.One).pControl;
         _player2 = Singleton<FightManager>.Instance.GetPlayerData(EPlayerIndex.Two).pControl;
-        // The scene's ball carries BallControl; this makes sure it does (a placeholder root adds it here).
-        transform.Find("ball").GetComponent<BallControl>();
+        // The scene's ball carries BallControl; a ball without it gets it here.
+        GameObject ball = transform.Find("ball").gameObject;
+        if (ball.GetComponent<BallControl>() == null)
+        {
+            ball.AddComponent<BallControl>();
+        }
         _working = false;
     }
 

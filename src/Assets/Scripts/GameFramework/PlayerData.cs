@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class PlayerData : Singleton<PlayerData> {
@@ -119,7 +120,7 @@ public class PlayerData : Singleton<PlayerData> {
     /// </summary>
     public void SetNextDayGiftTime() {
         if(!PlayerPrefs.HasKey(key_NextDayGift_Time)) {
-            PlayerPrefs.SetString(key_NextDayGift_Time, DateTime.Now.ToString());
+            PlayerPrefs.SetString(key_NextDayGift_Time, DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
     }
     private const string key_NextDayGift_Time = "key_NextDayGift_Time";
@@ -129,7 +130,7 @@ public class PlayerData : Singleton<PlayerData> {
     /// <returns></returns>
     public DateTime GetNextDayGiftTime() {
         SetNextDayGiftTime();
-        return Convert.ToDateTime(PlayerPrefs.GetString(key_NextDayGift_Time, DateTime.Now.ToString()));
+        return Convert.ToDateTime(PlayerPrefs.GetString(key_NextDayGift_Time, DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     private const string key_NextDayGift_Get = "key_NextDayGift_Get";
@@ -220,7 +221,7 @@ public class PlayerData : Singleton<PlayerData> {
             return;
         }
 
-        if(m_shareTime.DayOfYear != System.DateTime.Now.DayOfYear) {
+        if(m_shareTime.Date != m_nowTime.Date) {
             idx_shareCount = 0;
             SaveShareTime();
             return;
@@ -252,12 +253,12 @@ public class PlayerData : Singleton<PlayerData> {
             if(_last_shareTime == string.Empty) {
                 SaveShareTime();
             }
-            return Convert.ToDateTime(_last_shareTime);
+            return Convert.ToDateTime(_last_shareTime, CultureInfo.InvariantCulture);
         }
     }
     private void SaveShareTime() {
-        _last_shareTime = System.DateTime.Now.ToString();
-        PlayerPrefs.SetString(key_shareTime, System.DateTime.Now.ToString());
+        _last_shareTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
+        PlayerPrefs.SetString(key_shareTime, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ public sealed partial class ResourceManager : MonoSingleton<ResourceManager> {
         ResourceRequest res = Resources.LoadAsync<T>(path);
 
         yield return res;
-        if (res != null) {
+        if (res.asset != null) {
             endcall((T)res.asset);
             UnitLogger.Log("Load successfully : [" + path + "] .....");
         } else {

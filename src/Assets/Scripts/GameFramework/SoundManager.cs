@@ -356,12 +356,12 @@ public class SoundManager : MonoSingleton<SoundManager> {
         PlayLoop(audioItem, 1f / 10);
     }
     public void PlayerSound(string soundName, float volume = 0.8f, ESourcePointType type = ESourcePointType.None) {
-        if(IsMute()) {
+        if(_soundVolume <= 0) {
             return;
         }
         AudioItem audioItem = new AudioItem();
         audioItem.name = soundName;
-        audioItem.volume = volume;
+        audioItem.volume = volume * _soundVolume;
         audioItem.clip = ResourceManager.Instance.LoadAudioClip(soundName);
         PlayNarrator(audioItem, type);
     }

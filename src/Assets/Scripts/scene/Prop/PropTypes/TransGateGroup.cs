@@ -96,6 +96,7 @@ namespace Fight.Props
             for (int i = 0; i < mSpriteList.Length; i++)
             {
                 mSpriteList[i].color = mEmptyColor;
+                mSpriteTweener[i] = mSpriteList[i].DOFade(1, 0.1f).SetEase(Ease.Linear);
             }
         }
 
