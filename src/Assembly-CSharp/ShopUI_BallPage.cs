@@ -95,12 +95,12 @@ public class ShopUI_BallPage
         {
             isShowingUnlockAnimation = true;
             int randomCount = UnityEngine.Random.Range(6, 9);
-            RandomSet<BallSkin> TestSet = new RandomSet<BallSkin>();
+            RandomSet<BallSkin> randomSet = new RandomSet<BallSkin>();
             for (int i = 0; i < unlockList.Count; i++)
             {
-                TestSet.Add(unlockList[i], SkinList[unlockList[i]]);
+                randomSet.Add(unlockList[i], SkinList[unlockList[i]]);
             }
-            List<int> randomResult = TestSet.RandomIndexs(randomCount);
+            List<int> randomResult = randomSet.RandomIndexs(randomCount);
             if(randomResult.Count > 0)
             {
                 if (SkinList.Count > randomResult[0] && SkinList[randomResult[0]] != null)

@@ -134,12 +134,12 @@ public class ShopUI_FieldPage2
         {
             isShowingUnlockAnimation = true;
             int randomCount = UnityEngine.Random.Range(6, 9);
-            RandomSet<TableSkin> TestSet = new RandomSet<TableSkin>();
+            RandomSet<TableSkin> randomSet = new RandomSet<TableSkin>();
             for (int i = 0; i < unlockList.Count; i++)
             {
-                TestSet.Add(unlockList[i], SkinList[unlockList[i]]);
+                randomSet.Add(unlockList[i], SkinList[unlockList[i]]);
             }
-            List<int> randomResult = TestSet.RandomIndexs(randomCount);
+            List<int> randomResult = randomSet.RandomIndexs(randomCount);
             if (randomResult.Count > 0)
             {
                 if (SkinList.Count > randomResult[0] && SkinList[randomResult[0]] != null)

@@ -61,7 +61,7 @@ public class AchievementUI : AchievementUIBase
         AchieveList.Sort(SortTool.AchievementInfo_ByCompletedState);
 
         Txt_lineTitle.text = Singleton<AchieveManager>.Instance.CompletedList.Count + "/" + AchieveList.Count;
-        UIDynamic_Content.UpdateItem = UpdateLevelItem;
+        UIDynamic_Content.UpdateItem = UpdateAchievementItem;
         UIDynamic_Content.Init(AchieveList.Count);
 
 
@@ -80,7 +80,7 @@ public class AchievementUI : AchievementUIBase
     }
 
 
-    private void UpdateLevelItem(GameObject item, int index)
+    private void UpdateAchievementItem(GameObject item, int index)
     {
         item.GetComponent<AchievementItem>().InitItem(this, AchieveList[index]);
     }
@@ -125,8 +125,8 @@ public class AchievementUI : AchievementUIBase
         Vector2 view1 = Singleton<UIManager>.Instance.UICamera.WorldToScreenPoint(Gobj_topleft.transform.position);
         Vector2 view2 = Singleton<UIManager>.Instance.UICamera.WorldToScreenPoint(Gobj_bottomright.transform.position);
         Vector2 duishouxianWid = view2 - view1;
-        int width = (int)(view1.x);
-        int height = Screen.height - (int)view1.y;
-        return new RectInt(width, height, (int)Mathf.Abs(duishouxianWid.x), (int)Mathf.Abs(duishouxianWid.y));
+        int x = (int)(view1.x);
+        int y = Screen.height - (int)view1.y;
+        return new RectInt(x, y, (int)Mathf.Abs(duishouxianWid.x), (int)Mathf.Abs(duishouxianWid.y));
     }
 }

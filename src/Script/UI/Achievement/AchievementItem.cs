@@ -26,7 +26,7 @@ public class AchievementItem : MonoBehaviour
     /// <summary>
     /// 进度达到成就要求时的进度颜色
     /// </summary>
-    private Color uncompletedColor = new Color32(113, 216, 255, 255);
+    private Color completedColor = new Color32(113, 216, 255, 255);
 
     void Awake()
     {
@@ -76,7 +76,7 @@ public class AchievementItem : MonoBehaviour
         {
             progress = data.Param;
             // 进度达到成就要求时，使用带颜色的字进行显示
-            Txt_Progress.color = uncompletedColor;
+            Txt_Progress.color = completedColor;
         }
         else
         {

@@ -153,9 +153,9 @@ public class ShopUI_BallItem : MonoBehaviour
     /// </summary>
     public void SetUnlockState()
     {
-        bool isSelect = _data.ID == _ballPage.CurUnlockID;
+        bool isCurUnlockID = _data.ID == _ballPage.CurUnlockID;
         //解锁未选中状态
-        if (_skinMgr.IsBallSkinUnlock(_data.ID)&&!isSelect)
+        if (_skinMgr.IsBallSkinUnlock(_data.ID)&&!isCurUnlockID)
         {
             Img_bg.sprite = unlockbg;
             SkeletonGraphic.color = Color.white;
@@ -191,7 +191,7 @@ public class ShopUI_BallItem : MonoBehaviour
     /// <param name="state"></param>
     public void SetSelected(bool state)
     {
-        bool isSelect = _data.ID == _ballPage.CurUnlockID;
+        bool isCurUnlockID = _data.ID == _ballPage.CurUnlockID;
         //选中
         if (state)
         {
@@ -202,7 +202,7 @@ public class ShopUI_BallItem : MonoBehaviour
         {
             /*清空动画显示*/
             SkeletonGraphic.AnimationState.SetEmptyAnimation(0, 0);
-            if (!isSelect)
+            if (!isCurUnlockID)
             {
                 SetBG();
             }

@@ -113,10 +113,10 @@ public class FightUI : FightUIBase
     {
         base.OnShow(paras);
 
-        bool hasAd = Singleton<PlayerData>.Instance.isRemoveBanner;
-        MonoSingleton<FightCamerScale>.Instance.SetScale(!hasAd);
+        bool bannerRemoved = Singleton<PlayerData>.Instance.isRemoveBanner;
+        MonoSingleton<FightCamerScale>.Instance.SetScale(!bannerRemoved);
 
-        if (!hasAd)
+        if (!bannerRemoved)
         {
             if (MonoSingleton<FightCamerScale>.Instance.DontNeedBannerScale)
             {

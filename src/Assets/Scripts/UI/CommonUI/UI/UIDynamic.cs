@@ -241,9 +241,9 @@ public class UIDynamic : MonoBehaviour
         for (int i = listItem.Count - 1; i >= 0; i--)
         {
             UIDynamicItem item = listItem[i];
-            int itemIndex = item.DataIndex;
+            int dataIndex = item.DataIndex;
             //删除不在如范围内的物体
-            if (itemIndex < minDataIndex || itemIndex >= maxDataIndex)
+            if (dataIndex < minDataIndex || dataIndex >= maxDataIndex)
             {
                 CollectOne(item);
             }
