@@ -63,7 +63,7 @@ public class ShopUI_BallPage
         Btn_RandomSkin = trans.Find("RandomSkin").GetComponent<UIButton>();
         Txt_ADTimer = trans.Find("SeeAds/Timer").GetComponent<Text>();
 
-        trans.Find("SeeAds/Num").GetComponent<Text>().text = 50.ToString();
+        trans.Find("SeeAds/Num").GetComponent<Text>().text = GlobalConst.SEE_ADS_AWARD.ToString();
         trans.Find("RandomSkin/Num").GetComponent<Text>().text = 150.ToString();
 
         Btn_Buy.onClick.AddListener(ClickBuy);

@@ -34,7 +34,7 @@ public class ShareUI : ShareUIBase
 		{
 			if (PlayerData.Instance.GetShareGift())
 			{
-				PlayerData.Instance.AddGold(200);
+				PlayerData.Instance.AddGold(GlobalConst.SHARE_GOLD);
 			}
 		}
 		
@@ -50,7 +50,7 @@ public class ShareUI : ShareUIBase
     {
         base.OnInitialize(uiRoot);
         BindingBtnEvent();
-		this.Txt_Text_GoldNum.text = "×"+200;
+		this.Txt_Text_GoldNum.text = "×"+GlobalConst.SHARE_GOLD;
     }
 
     protected override void OnShow(params object[] paras)

@@ -28,14 +28,14 @@ public class AchievementUI : AchievementUIBase
     public override List<uint> NotificationRegister()
     {
         List<uint> list = new List<uint>();
-        list.Add(17u);
+        list.Add((uint)MessageID.UpdateGold);
 
         return list;
     }
 
     public override void NotificationHandle(uint msgID, params object[] content)
     {
-        if (msgID == 17u)
+        if (msgID == (uint)MessageID.UpdateGold)
         {
             Txt_GoldNum.text = Singleton<PlayerData>.Instance.Gold.ToString();
         }
@@ -98,8 +98,7 @@ public class AchievementUI : AchievementUIBase
         InlandSdkTools.instance.SetNativeAdSize(rect.width, rect.height);
         if (GameADManager.instance.IncludeAD)
         {
-            bool result = InlandSdkTools.instance.HasNative(NativeAdType.achievement.ToString());
-            if (result)
+            if (InlandSdkTools.instance.HasNative(NativeAdType.achievement.ToString()))
             {
                 InlandSdkTools.instance.ShowNativeAd(NativeAdType.achievement.ToString(), rect.x, rect.y, rect.width, rect.height);
                 nativeState = true;

@@ -126,7 +126,7 @@ public class StageSettlementUI : StageSettlementUIBase
             case 22u:
                 ShowAchieveBtn();
                 break;
-            case 23u:
+            case (uint)MessageID.CloseShop:
                 ShowSkinBtn();
                 break;
         }
@@ -135,7 +135,7 @@ public class StageSettlementUI : StageSettlementUIBase
     {
         List<uint> cmdList = new List<uint>();
         cmdList.Add(22u);
-        cmdList.Add(23u);
+        cmdList.Add((uint)MessageID.CloseShop);
         return cmdList;
     }
     protected override void OnInitialize(Transform uiRoot)
@@ -171,8 +171,7 @@ public class StageSettlementUI : StageSettlementUIBase
         }
         CheckShowFailedAd(score - maxscore);
 
-        string tempstr = CommonString.GetStringByID(9u);
-        Txt_LevelID.text = string.Format(tempstr, Fight.FightCommon.GetLevelNum(_curLvID));
+        Txt_LevelID.text = string.Format(CommonString.GetStringByID(9u), Fight.FightCommon.GetLevelNum(_curLvID));
         Txt_Score.text = string.Format("{0} : {1}", score, maxscore);
         SetBtn(score > maxscore);
         ShowAchieve();

@@ -89,19 +89,19 @@ public class MenuUI : MenuUIBase
     public override List<uint> NotificationRegister()
     {
         var msgList = new List<uint>();
-        msgList.Add(17u);
-        msgList.Add(20u);
+        msgList.Add((uint)MessageID.UpdateGold);
+        msgList.Add((uint)ENotifyDefine.UpdataActivityButton);
         msgList.Add(21u);
         return msgList;
     }
 
     public override void NotificationHandle(uint msgID, params object[] content)
     {
-        if (msgID==17u)
+        if (msgID==(uint)MessageID.UpdateGold)
         {
             Txt_GoldNum.text = PlayerData.Instance.Gold.ToString();
         }
-        else if (msgID==20u)
+        else if (msgID==(uint)ENotifyDefine.UpdataActivityButton)
         {
             Btn_Sign.gameObject.SetActive(false);
         }

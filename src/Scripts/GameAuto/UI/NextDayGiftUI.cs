@@ -23,7 +23,7 @@ public class NextDayGiftUI : NextDayGiftUIBase
         }
         CommonFunction.SendReceiveSuccess(PackageTypeEnum.NextDay,openUI, isself, needSeconds == 0);
         PlayerData.Instance.GetNextDayGift();
-        PlayerData.Instance.AddGold(500);
+        PlayerData.Instance.AddGold(GlobalConst.NEXTDAY_GOLD);
         UIManager.Instance.CloseGameUI(NAME);
     }
 
@@ -41,7 +41,7 @@ public class NextDayGiftUI : NextDayGiftUIBase
     {
         base.OnInitialize(uiRoot);
         BindingBtnEvent();
-        Txt_Text_GoldNum.text = "×" + 500;
+        Txt_Text_GoldNum.text = "×" + GlobalConst.NEXTDAY_GOLD;
     }
 
     protected override void OnShow(params object[] paras)

@@ -25,7 +25,7 @@ public class RateUI : RateUIBase
     {
         base.OnInitialize(uiRoot);
         BindingBtnEvent();
-        Txt_Text_GoldNum.text = "×" + 300;
+        Txt_Text_GoldNum.text = "×" + GlobalConst.RATE_GOLD;
     }
 
     protected override void OnShow(params object[] paras)
