@@ -43,19 +43,19 @@ public class FightUpdater {
     {
         for (int i = _timeSchedulers.Count - 1;i>=0;i--)
         {
-            TimeScheduler temp = _timeSchedulers[i];
+            TimeScheduler timer = _timeSchedulers[i];
 
-            if (temp.RealTime <= Time.time)
+            if (timer.RealTime <= Time.time)
             {
-                if (temp.IsLoop)
+                if (timer.IsLoop)
                 {
-                    temp.RealTime += temp.Time;
-                    temp.Callback();
+                    timer.RealTime += timer.Time;
+                    timer.Callback();
                 }
                 else
                 {
                     _timeSchedulers.RemoveAt(i);
-                    temp.Callback();
+                    timer.Callback();
                 }
             }
         }
@@ -83,8 +83,8 @@ public class FightUpdater {
     {
         for (int i=0;i<_timeSchedulers.Count;i++)
         {
-            TimeScheduler temp = _timeSchedulers[i];
-            if (temp.Callback == callback && time == temp.Time && loop == temp.IsLoop)
+            TimeScheduler timer = _timeSchedulers[i];
+            if (timer.Callback == callback && time == timer.Time && loop == timer.IsLoop)
                 return true;
         }
 
@@ -100,8 +100,8 @@ public class FightUpdater {
 
         for (int i = _timeSchedulers.Count - 1; i >= 0; i--)
         {
-            TimeScheduler temp = _timeSchedulers[i];
-            if (temp.Callback == callback)
+            TimeScheduler timer = _timeSchedulers[i];
+            if (timer.Callback == callback)
             {
                 _timeSchedulers.RemoveAt(i);
             }

@@ -21,65 +21,65 @@ public static class ConfigParse
         return str;
     }
     
-    public static List<string> ToStringList(string str, char factor = ',')
+    public static List<string> ToStringList(string str, char separator = ',')
     {
         if (StringIsNull(str))
         {
             return null;
         }
 
-        List<string> mails = new List<string>();
-        string[] tempStr = str.Split(factor);
+        List<string> list = new List<string>();
+        string[] parts = str.Split(separator);
 
-        mails.AddRange(tempStr);
+        list.AddRange(parts);
 
-        if (string.IsNullOrEmpty(mails[mails.Count - 1]))
+        if (string.IsNullOrEmpty(list[list.Count - 1]))
         {
-            mails.RemoveAt(mails.Count - 1);
+            list.RemoveAt(list.Count - 1);
         }
 
-        return mails;
+        return list;
     }
 
-    public static List<int> ToIntList(string str, char factor = ',')
+    public static List<int> ToIntList(string str, char separator = ',')
     {
-        List<int> mails = new List<int>();
-        var tempStr = ToStringList(str, factor);
+        List<int> list = new List<int>();
+        var parts = ToStringList(str, separator);
        
-        if (tempStr != null && tempStr.Count > 0)
+        if (parts != null && parts.Count > 0)
         {
-            int len = tempStr.Count;
+            int len = parts.Count;
             for (int i = 0; i < len; i++)
             {
-                if (string.IsNullOrEmpty(tempStr[i]))
+                if (string.IsNullOrEmpty(parts[i]))
                 {
                     continue;
                 }
-                int id = int.Parse(tempStr[i]);
-                mails.Add(id);
+                int id = int.Parse(parts[i]);
+                list.Add(id);
             }
         }
-        return mails;
+        return list;
     }
 
-    public static List<uint> ToUintList(string str, char factor = ',')
+    public static List<uint> ToUintList(string str, char separator = ',')
     {
-        List<uint> mails = new List<uint>();
-        var tempStr = ToStringList(str, factor);
+        List<uint> list = new List<uint>();
+        var parts = ToStringList(str, separator);
 
-        if (tempStr != null && tempStr.Count > 0)
+        if (parts != null && parts.Count > 0)
         {
-            int len = tempStr.Count;
+            int len = parts.Count;
             for (int i = 0; i < len; i++)
             {
-                if (string.IsNullOrEmpty(tempStr[i]))
+                if (string.IsNullOrEmpty(parts[i]))
                 {
                     continue;
                 }
-                uint id = uint.Parse(tempStr[i]);
-                mails.Add(id);
+                uint id = uint.Parse(parts[i]);
+                list.Add(id);
             }
         }
-        return mails;
+        return list;
     }
 }

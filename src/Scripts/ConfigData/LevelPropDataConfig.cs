@@ -58,13 +58,13 @@ public class LevelPropData : ConfigDataBase
 
         if (!ConfigParse.StringIsNull(PosRect1))
         {
-            var l1 = ConfigParse.ToStringList(PosRect1);
-            mPosRect1 = new Rect(float.Parse(l1[0]), float.Parse(l1[1]), float.Parse(l1[2]), float.Parse(l1[3]));
+            var values = ConfigParse.ToStringList(PosRect1);
+            mPosRect1 = new Rect(float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]), float.Parse(values[3]));
 
             if (!ConfigParse.StringIsNull(PosRect2))
             {
-                l1 = ConfigParse.ToStringList(PosRect2);
-                mPosRect2 = new Rect(float.Parse(l1[0]), float.Parse(l1[1]), float.Parse(l1[2]), float.Parse(l1[3]));
+                values = ConfigParse.ToStringList(PosRect2);
+                mPosRect2 = new Rect(float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]), float.Parse(values[3]));
             }
         }
     }

@@ -32,21 +32,21 @@ public class Scheduler : MonoSingleton<Scheduler>
         TimeScheduler[] running = _timeSchedulers.ToArray();
         for (int i = 0; i < running.Length; i++)
         {
-            TimeScheduler temp = running[i];
-            if (!_timeSchedulers.Contains(temp) || temp.RealTime > (temp.IsFrame ? _curFrame : now))
+            TimeScheduler timer = running[i];
+            if (!_timeSchedulers.Contains(timer) || timer.RealTime > (timer.IsFrame ? _curFrame : now))
             {
                 continue;
             }
 
-            if (temp.IsLoop)
+            if (timer.IsLoop)
             {
-                temp.RealTime += temp.Interval;
+                timer.RealTime += timer.Interval;
             }
             else
             {
-                _timeSchedulers.Remove(temp);
+                _timeSchedulers.Remove(timer);
             }
-            temp.Callback();
+            timer.Callback();
         }
     }
 
@@ -77,8 +77,8 @@ public class Scheduler : MonoSingleton<Scheduler>
         // the same callback with the same timing is added once
         for (int i = 0; i < _timeSchedulers.Count; i++)
         {
-            TimeScheduler temp = _timeSchedulers[i];
-            if (temp.Callback == callback && temp.Interval == interval && temp.IsLoop == loop && temp.IsFrame == isFrame)
+            TimeScheduler timer = _timeSchedulers[i];
+            if (timer.Callback == callback && timer.Interval == interval && timer.IsLoop == loop && timer.IsFrame == isFrame)
             {
                 return;
             }

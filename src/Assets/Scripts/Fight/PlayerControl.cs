@@ -21,7 +21,7 @@ namespace Fight
         public Vector2 TargetPos;
 
         private Rigidbody2D player;
-        private float _ballRadius = 1f;
+        private float _radius = 1f;
 
         private bool startMove;
         private float _origScale;
@@ -30,7 +30,7 @@ namespace Fight
         {
             Application.targetFrameRate = 60;
             player = gameObject.GetComponent<Rigidbody2D>();
-            _ballRadius = GetComponent<CircleCollider2D>().radius;
+            _radius = GetComponent<CircleCollider2D>().radius;
             SetOriginalAttrs();
 
         }
@@ -124,7 +124,7 @@ namespace Fight
 
         private Vector2 FixTargetPos(Vector2 pos)
         {
-            return Singleton<FightManager>.Instance.GetBorderPositions(pos,_ballRadius * transform.localScale.x);
+            return Singleton<FightManager>.Instance.GetBorderPositions(pos,_radius * transform.localScale.x);
         }
 
         void OnCollisionEnter2D(Collision2D collision)

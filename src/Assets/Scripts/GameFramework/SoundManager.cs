@@ -9,7 +9,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
     private const float ConstSoundVolume = 1;
     private const float ConstMusicVolume = 1f;
 
-    private int index;
+    private int _muteCounter;
 
     AudioSource mMainAudioSource;
     AudioListener mListener;
@@ -31,7 +31,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
     }
 
     public void Initialize() {
-        index = 0;
+        _muteCounter = 0;
 
         AddPool(_initCount);
         GetVolume();
@@ -52,7 +52,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
     /// greater than 0 all sounds are muted.
     /// </summary>
     public void IncrementMuteCounter() {
-        if ((index += 1) > 0) {
+        if ((_muteCounter += 1) > 0) {
             AudioListener.pause = true;
         }
     }
@@ -61,7 +61,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
     /// Decrements the mute counter.
     /// </summary>
     public void DecrementMuteCounter() {
-        if ((index -= 1) <= 0) {
+        if ((_muteCounter -= 1) <= 0) {
             AudioListener.pause = false;
         }
     }

@@ -20,8 +20,8 @@ public class PropRotation : MonoBehaviour
             _tweener.Kill();
         }
 
-        float logit = dir >= 0 ? 1 : -1;
-        _tweener = transform.DOLocalRotate(new Vector3(0, 0, transform.localEulerAngles.z - logit * 90),
+        float sign = dir >= 0 ? 1 : -1;
+        _tweener = transform.DOLocalRotate(new Vector3(0, 0, transform.localEulerAngles.z - sign * 90),
             _duration, RotateMode.Fast).SetEase(Ease.Linear).
                 SetLoops(-1, LoopType.Incremental);
     }

@@ -4,7 +4,7 @@ namespace Fight.Props
 {
     public class Accelerator : PropBase_OnePos
     {
-        private BallControl rig;
+        private BallControl ball;
 
         public override void SetData(PropContainer container, bool isforever, float lifeTime, LevelPropData data)
         {
@@ -20,8 +20,8 @@ namespace Fight.Props
 
             if (FightCommon.IsBall(collision.name))
             {
-                rig = collision.GetComponent<BallControl>();
-                mContainer.AddCommand(new AcceleratorCommand(rig, mEffectValue, mEffectDuration));
+                ball = collision.GetComponent<BallControl>();
+                mContainer.AddCommand(new AcceleratorCommand(ball, mEffectValue, mEffectDuration));
                 EndLife();
             }
         }

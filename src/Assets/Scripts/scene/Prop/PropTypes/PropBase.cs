@@ -117,9 +117,9 @@ namespace Fight.Props
             return tweener;
         }
 
-        protected Tweener PropDisappear(SpriteRenderer trans)
+        protected Tweener PropDisappear(SpriteRenderer sprite)
         {
-            Tweener tweener = trans.DOFade(0f, 0.1f).SetEase(Ease.Linear);
+            Tweener tweener = sprite.DOFade(0f, 0.1f).SetEase(Ease.Linear);
             return tweener;
         }
     }

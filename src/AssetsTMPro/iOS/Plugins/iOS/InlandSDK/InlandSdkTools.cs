@@ -126,7 +126,7 @@ public class InlandSdkTools : MonoBehaviour {
     {
         IniAnroid();
         long dateVal = jo.Call<long>("getStandardTime");
-        curdateTime = dtVal2Bcd(dateVal);
+        curdateTime = MillisecondsToDateTime(dateVal);
     }
 
     public System.DateTime NowTime
@@ -150,10 +150,10 @@ public class InlandSdkTools : MonoBehaviour {
         }
         return val;
     }
-    private System.DateTime dtVal2Bcd(long dtVal)
+    private System.DateTime MillisecondsToDateTime(long milliseconds)
     {
         System.DateTime mtime = new System.DateTime(1970, 1, 1);
-        mtime = mtime.AddMilliseconds(dtVal);
+        mtime = mtime.AddMilliseconds(milliseconds);
         return mtime;
     }
 
