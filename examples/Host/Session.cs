@@ -115,10 +115,10 @@ public class Session
     private static void Wait(float seconds)
     {
         DateTime start = DateTime.Now;
-        for (int frame = 1; frame <= Math.Round(seconds * 60); frame++)
+        for (int frame = 1; frame <= Math.Round(seconds / EngineHost.FrameSeconds); frame++)
         {
             EngineHost.Frame();
-            TimeSpan due = TimeSpan.FromSeconds(frame / 60.0) - (DateTime.Now - start);
+            TimeSpan due = TimeSpan.FromSeconds(frame * EngineHost.FrameSeconds) - (DateTime.Now - start);
             if (due > TimeSpan.Zero)
             {
                 Thread.Sleep(due);

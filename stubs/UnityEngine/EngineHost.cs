@@ -184,8 +184,7 @@ namespace UnityEngine
             object[] args = method.GetParameters().Length == 1 ? new[] { value } : null;
             try
             {
-                object result = method.Invoke(script, args);
-                IEnumerator routine = result as IEnumerator;
+                IEnumerator routine = method.Invoke(script, args) as IEnumerator;
                 if (routine != null && message == "Start")
                 {
                     StartCoroutine(script, routine);
@@ -555,10 +554,8 @@ namespace UnityEngine
         // A collision between a and b: each one's scripts get OnCollisionEnter2D with the other as the Collision2D.
         public static void Hit(GameObject a, GameObject b)
         {
-            Collision2D toA = new Collision2D(b);
-            Collision2D toB = new Collision2D(a);
-            SendContact(a, "OnCollisionEnter2D", toA);
-            SendContact(b, "OnCollisionEnter2D", toB);
+            SendContact(a, "OnCollisionEnter2D", new Collision2D(b));
+            SendContact(b, "OnCollisionEnter2D", new Collision2D(a));
         }
 
         // a enters b's trigger: OnTriggerEnter2D to the scripts of both, each with the other's Collider2D.

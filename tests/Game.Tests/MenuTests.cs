@@ -271,7 +271,7 @@ public class MenuTests
         Assert.Equal(1, achieve.CanGetAwardCount);
         Assert.Equal(2, achieve.CompletedList.Count);
         Assert.Equal(2, menu.Got.Count);
-        Assert.Equal("2", PlayerPrefs.GetInt("Achieve_State_" + first.ID).ToString());
+        Assert.Equal((int)EAchievementCompletedState.GotReward, PlayerPrefs.GetInt("Achieve_State_" + first.ID));
     }
 
     // Today's reward as the page shows it, the last one claimed on the given day.

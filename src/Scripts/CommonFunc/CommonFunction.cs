@@ -21,7 +21,7 @@ public class CommonFunction
         {
             return null;
         }
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         if (go != null && parent != null)
         {
             go.transform.SetParent(parent);

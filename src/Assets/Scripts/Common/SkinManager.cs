@@ -63,9 +63,9 @@ public class SkinManager : Singleton<SkinManager> {
     /// </summary>
     private void InitBallSkinData()
     {
-        uint ballId = (uint)PlayerPrefs.GetInt(BALL_SKIN_KEY, 1001);
+        uint ballId = (uint)PlayerPrefs.GetInt(BALL_SKIN_KEY, GlobalConst.PLAYER_DEFAULT_BALL_SKIN);
         BallSkinData = Singleton<ConfigManager>.Instance.BallSkin.GetData(ballId);
-        HasGotBallSkins = ConfigParse.ToUintList(PlayerPrefs.GetString(GOT_BALL_SKIN_KEY, "1001"), ',');
+        HasGotBallSkins = ConfigParse.ToUintList(PlayerPrefs.GetString(GOT_BALL_SKIN_KEY, GlobalConst.PLAYER_DEFAULT_BALL_SKIN_LIST), ',');
     }
 
     /// <summary>
@@ -73,9 +73,9 @@ public class SkinManager : Singleton<SkinManager> {
     /// </summary>
     private void InitTableSkinData()
     {
-        uint tableId = (uint)PlayerPrefs.GetInt(TABLE_SKIN_KEY, 1001);
+        uint tableId = (uint)PlayerPrefs.GetInt(TABLE_SKIN_KEY, GlobalConst.PLAYER_DEFAULT_TABLE_SKIN);
         TableSkinData = Singleton<ConfigManager>.Instance.TableSkin.GetData(tableId);
-        HasGotTableSkins = ConfigParse.ToUintList(PlayerPrefs.GetString(GOT_TABLE_SKIN_KEY, "1001"), ',');
+        HasGotTableSkins = ConfigParse.ToUintList(PlayerPrefs.GetString(GOT_TABLE_SKIN_KEY, GlobalConst.PLAYER_DEFAULT_TABLE_SKIN_LIST), ',');
     }
 
     /// <summary>
@@ -295,16 +295,14 @@ public class SkinManager : Singleton<SkinManager> {
     
     public Sprite LoadSkinSpt(string name)
     {
-        var sprite = MonoSingleton<ResourceManager>.Instance.LoadSprite(string.Format(PATH_SKIN, name));
-        return sprite;
+        return MonoSingleton<ResourceManager>.Instance.LoadSprite(string.Format(PATH_SKIN, name));
     }
 
     SkinConfigAsset _ballSkinAsset;
     
     public GameObject GetBallSkinObj(string name)
     {
-        var ballGo = MonoSingleton<ResourceManager>.Instance.Load<GameObject>(string.Format(PATH_BALL_PREFAB, name));
-        return ballGo;
+        return MonoSingleton<ResourceManager>.Instance.Load<GameObject>(string.Format(PATH_BALL_PREFAB, name));
     }
     /// <summary>
     /// 获取用于界面显示的小球

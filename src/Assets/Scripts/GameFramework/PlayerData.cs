@@ -28,7 +28,7 @@ public class PlayerData : Singleton<PlayerData> {
 
 
     public void Initialize() {
-        Gold = PlayerPrefs.GetInt("PLAYER_GOLD_KEY", 100);
+        Gold = PlayerPrefs.GetInt("PLAYER_GOLD_KEY", GlobalConst.PLAYER_DEFAULT_GOLD);
         LoadIsHaveBanner();
     }
 
@@ -61,7 +61,7 @@ public class PlayerData : Singleton<PlayerData> {
 
         Gold -= num;
         PlayerPrefs.SetInt("PLAYER_GOLD_KEY", Gold);
-        MessageCenter.Instance.SendNotification(17);
+        MessageCenter.Instance.SendNotification((uint)MessageID.UpdateGold);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class PlayerData : Singleton<PlayerData> {
         }
         Gold += num;
         PlayerPrefs.SetInt("PLAYER_GOLD_KEY", Gold);
-        MessageCenter.Instance.SendNotification(17);
+        MessageCenter.Instance.SendNotification((uint)MessageID.UpdateGold);
         HintManager.Instance.ShowHint(string.Format("Coin +{0}", num));
         SoundManager.Instance.PlayerSound("coin", 0.8f);
     }
@@ -268,7 +268,7 @@ public class PlayerData : Singleton<PlayerData> {
     int maxidx_shareCount {
         get {
             if(_maxidx_shareCount < 0) {
-                _maxidx_shareCount = 1;
+                _maxidx_shareCount = GlobalConst.SHARE_LIMIT;
                 if(_maxidx_shareCount < 0) {
                     _maxidx_shareCount = 200;
                 }

@@ -161,8 +161,7 @@ namespace Fight.Props
             GameObject resGO = MonoSingleton<ResourceManager>.Instance.Load<GameObject>(
                                    string.Format("Prefabs/Fight/Props/{0}", data.AssetName));
 
-            PropBase propBase = CommonFunction.InstantiateObject<PropBase>(resGO, _propRoot);
-            return propBase;
+            return CommonFunction.InstantiateObject<PropBase>(resGO, _propRoot);
         }
 
         private void RecycleProp(PropBase prop, Action callback = null)

@@ -107,20 +107,17 @@ namespace Fight.Props
                     trans.gameObject.SetActive(true);
                 }
             });
-            Tweener tweener = trans.DOScale(toScale, 0.2f).SetEase(Ease.Linear);
-            return tweener;
+            return trans.DOScale(toScale, 0.2f).SetEase(Ease.Linear);
         }
 
         protected Tweener PropDisappear(Transform trans)
         {
-            Tweener tweener = trans.DOScale(0f, 0.2f).SetEase(Ease.Linear);
-            return tweener;
+            return trans.DOScale(0f, 0.2f).SetEase(Ease.Linear);
         }
 
         protected Tweener PropDisappear(SpriteRenderer sprite)
         {
-            Tweener tweener = sprite.DOFade(0f, 0.1f).SetEase(Ease.Linear);
-            return tweener;
+            return sprite.DOFade(0f, 0.1f).SetEase(Ease.Linear);
         }
     }
 }

@@ -133,8 +133,7 @@ public class GameADManager : MonoBehaviour {
         if (!IncludeAD)
         { return false; }
         getaward = false;
-        bool bl = InlandSdkTools.instance.ShowAwardVideo(eventtype);
-        return bl;
+        return InlandSdkTools.instance.ShowAwardVideo(eventtype);
     }
     public static event System.Action<string> eventAwardVideoCallBack;
     public static event System.Action eventAwardVideoClose;

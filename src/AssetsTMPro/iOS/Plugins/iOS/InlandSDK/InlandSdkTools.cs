@@ -389,7 +389,7 @@ public class InlandSdkTools : MonoBehaviour {
         IsGotoMarket = false;
         if (Singleton<PlayerData>.Instance.GetGotoMarket())
         {
-            Singleton<PlayerData>.Instance.AddGold(300);
+            Singleton<PlayerData>.Instance.AddGold(GlobalConst.RATE_GOLD);
             Singleton<PlayerData>.Instance.SetGotoMarket();
             CommonFunction.SendReceiveSuccess(PackageTypeEnum.Rate, RateUI.openUI,RateUI.isself,
                                     Singleton<PlayerData>.Instance.CanGetShareGift(), false);
