@@ -1,6 +1,6 @@
 // Stand-in for Unity's PlayerPrefs (UnityEngine): ints, floats and strings by key, written to one file on every
 // Set (path from the env var PLAYERPREFS_FILE, else <LocalApplicationData>/AirHockey/PlayerPrefs.txt).
-// File lines: key, type (i/f/s) and value, tab-separated, with \\, \t and \n escaped.
+// File lines: key, type (i/f/s) and value, tab-separated, with \\, \t, \n and \r escaped.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
