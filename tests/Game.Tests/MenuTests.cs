@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's other jobs through the host, then their rules in-process: achievements, login reward, share.
+// The menu's other features through the host, then their rules in-process: achievements, login reward, share.
 public class MenuTests
 {
     private const string MenuGold = "MenuUI/top_right/Coin/GoldNum = ";

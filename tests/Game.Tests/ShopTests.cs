@@ -5,7 +5,7 @@ using Fight;
 using UnityEngine;
 using Xunit;
 
-// The shop's jobs through the host, then its rules in-process (payments that the SDK stand-in never makes).
+// The shop's features through the host, then its rules in-process (payments that the SDK stand-in never makes).
 public class ShopTests
 {
     private const string ShopGold = "UIRoot/Middle/ShopUI/BG/Coin/GoldNum = ";
